@@ -1,0 +1,82 @@
+using System;
+
+namespace ZalviVo.StaticMeter
+{ 
+    /// <summary>
+    /// 計測値を扱うクラスです。
+    /// </summary>
+    public class MeasureValue : ICloneable
+    {
+        #region プロパティ
+
+        /// <summary>計測時刻</summary>
+        public DateTime Time;
+
+        /// <summary>トリガタイプ</summary>
+        public ToriggerType Torigger;
+
+        /// <summary>メインチャンネル値配列</summary>
+        public double[] MainChArray;
+
+        /// <summary>サブチャンネル値配列</summary>
+        public double[] SubChArray;
+
+        /// <summary>エキストラチャンネル値配列</summary>
+        public double[] ExtChArray;
+
+        #endregion
+
+        #region コンストラクタ
+
+        /// <summary>
+        /// 新しい計測値クラスのインスタンスを初期化します。
+        /// </summary>
+        /// <param name="countMain">メインチャンネルのチャンネル数</param>
+        /// <param name="countSub">サブチャンネルのチャンネル数</param>
+        /// <param name="countExt">エキストラチャンネルのチャンネル数</param>
+        public MeasureValue(int countMain, int countSub, int countExt)
+        {
+            MainChArray = new double[countMain];
+            SubChArray = new double[countSub];
+            ExtChArray = new double[countExt];
+            Initial();
+        }
+
+        #endregion
+
+        #region インターフェース実装
+
+        /// <summary>
+        /// 現在のインスタンスのクローンを作成します。
+        /// </summary>
+        public object Clone()
+        {
+            MeasureValue value = this.MemberwiseClone() as MeasureValue;
+            value.MainChArray = (double[])this.MainChArray.Clone();
+            value.SubChArray = (double[])this.SubChArray.Clone();
+            value.ExtChArray = (double[])this.ExtChArray.Clone();
+            return value;
+        }
+
+        #endregion
+
+        #region 関数
+
+        /// <summary>
+        /// データを初化します。 
+        /// </summary>
+        public void Initial()
+        {
+            Time = DateTime.MinValue;
+            Torigger = ToriggerType.Nothing;
+            for (int ch1 = 0; ch1 < MainChArray.Length; ch1++)
+                MainChArray[ch1] = double.MinValue;
+            for (int ch2 = 0; ch2 < SubChArray.Length; ch2++)
+                SubChArray[ch2] = double.MinValue;
+            for (int ch3 = 0; ch3 < ExtChArray.Length; ch3++)
+                ExtChArray[ch3] = double.MinValue;
+        }
+
+        #endregion
+    }
+}

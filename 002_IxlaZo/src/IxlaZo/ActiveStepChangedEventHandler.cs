@@ -1,0 +1,4 @@
+namespace IxlaZo
+{
+    public delegate void ActiveStepChangedEventHandler(object sender, ActiveStepChangedEventArgs e);
+}

@@ -1,0 +1,16 @@
+namespace IxlaZo
+{
+    public enum ColumnType
+    {
+        Step,
+        Time,
+        Torigger,
+        Comment,
+
+        Main,
+        Sub,
+        Extend,
+
+        DataNo,
+    }
+}

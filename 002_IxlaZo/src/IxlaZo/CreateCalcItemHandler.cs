@@ -1,0 +1,4 @@
+namespace IxlaZo
+{
+    public delegate CalcItem CreateCalcItemHandler(in string text);
+}

@@ -1,0 +1,9 @@
+namespace IxlaZo
+{
+    public enum EventType
+    {
+        Complete,
+        Cancel,
+        Error,
+    }
+}

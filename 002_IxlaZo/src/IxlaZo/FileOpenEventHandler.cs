@@ -1,0 +1,4 @@
+namespace IxlaZo
+{
+    public delegate void FileOpenEventHandler(object sender, FileOpenEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace IxlaZo
+{
+    public interface IView
+    {
+        void OnShowMeasurePanel(bool show);
+    }
+}

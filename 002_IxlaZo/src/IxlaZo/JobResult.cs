@@ -1,0 +1,9 @@
+namespace IxlaZo
+{
+    public enum JobResult
+    {
+        Normal,
+        Continue,
+        Destroy,
+    }
+}

@@ -1,0 +1,4 @@
+namespace IxlaZo
+{
+    public delegate void MeasureEventHandler(object sender, MeasureEventArgs e);
+}

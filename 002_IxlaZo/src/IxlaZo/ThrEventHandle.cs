@@ -1,0 +1,4 @@
+namespace IxlaZo
+{
+    public delegate void ThrEventHandle(object sender, ThrEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace IxlaZo
+{
+    public enum ThreadState
+    {
+        Run,
+        Ending,
+        Dispose,
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+using ZalviVo;
+using ZalviVo.StaticMeter;
+
+namespace IxlaZo {
+	/// <summary>
+	/// ジョブ 初期測定。
+	/// m_ownerはThreadMeter。
+	/// </summary>
+	public class JobInitialMeasure : JobBase {
+		/// <summary>
+		/// 利用Ch配列
+		/// </summary>
+		public int[] UseChArray;
+
+		public JobInitialMeasure(ThreadBase owner) : base(owner) {
+			(owner as ThreadMeter).countMeasDoing++;
+		}
+
+		public override void Dispose() {
+			if (IsDispose == false) {
+				(m_owner as ThreadMeter).countMeasDoing--;
+			}
+			base.Dispose();
+		}
+
+		/// <summary>
+		/// ジョブ処理
+		/// </summary>
+		/// <returns>結果コード</returns>
+		public override JobResult DoJob() {
+			ThreadMeter thrmeter = m_owner as ThreadMeter;
+			if (thrmeter.Meter.IsEnableInterface == false) {
+				return JobResult.Destroy;
+			}
+			try {
+				DateTime dateTime = DateTime.Now;
+				bool isForeRecodeSwitch = thrmeter.IsRecodeSwitch;
+				if (isForeRecodeSwitch == true) {
+					thrmeter.Meter.DoRecodeSwitch(false);
+					thrmeter.IsRecodeSwitch = false;
+				}
+
+				// すべてのチェック済みチャンネルとそれに挟まれたチャンネルを求める。
+				int[] scanArea = thrmeter.Meter.NowChArea;
+				int sa1 = int.MinValue, sa2 = int.MinValue;
+				int[] array = new int[UseChArray.Length + 1];
+				Array.Copy(UseChArray, array, UseChArray.Length);
+				array[array.Length - 1] = -1;
+
+				List<string> mtext = new List<string>();
+				string s = null;
+				for (int i = 0; i < array.Length; i++) {
+					if (Function.IsValid(sa1) == false) {
+						sa1 = sa2 = array[i];
+						continue;
+					}
+					if (array[i] == sa2 + 1) {
+						sa2 = array[i];
+						continue;
+					}
+					thrmeter.Meter.DoMeasureChArea(new int[] { sa1, sa2 });
+					thrmeter.Meter.DoInitialMeasure(ref s);
+					mtext.Add(s);
+					sa1 = sa2 = array[i];
+				}
+				thrmeter.Meter.DoMeasureChArea(scanArea);
+				if (isForeRecodeSwitch == true) {
+					thrmeter.Meter.DoRecodeSwitch(true);
+					thrmeter.IsRecodeSwitch = true;
+				}
+
+				lock (thrmeter.buffMeasValue) {
+					if (thrmeter.buffMeasValue.Count >= thrmeter.buffMeasValue.Available) {
+						thrmeter.buffMeasValue.EraseFirst();
+					}
+					MeasureValue mv = thrmeter.buffMeasValue[thrmeter.buffMeasValue.Count];
+					mv.Initial();
+					for (int i = 0; i < mtext.Count; i++) {
+						s = mtext[i];
+						thrmeter.Meter.MeasureStringToValue(mv, ref s);
+					}
+					mv.Time = dateTime;
+					mv.Torigger = ToriggerType.INITIAL;
+					thrmeter.buffMeasValue.InsertLast(mv);
+				}
+			} catch (Exception ex) {
+				thrmeter.Meter.DoClose();
+				thrmeter.PostErrEvent(ex, GetType(), MethodBase.GetCurrentMethod());
+			}
+			return JobResult.Destroy;
+		}
+	}
+}
