@@ -462,20 +462,19 @@ namespace ZalviVo
         // 関数エラー
         public static Exception ErrFunction(string name)
         {
-            return new Exception(string.Format(name + "\r\n" + Resources.ErrFunction));
+            return new Exception(string.Format(Resources.ErrFunction, name));
         }
 
         // コマンドエラー
         public static Exception ErrCommand(string command, string response)
         {
-            return new Exception(string.Format(Resources.ErrCommand + "\r\n" + command + response));
+            return new Exception(string.Format(Resources.ErrCommand, command) + "\r\n" + response);
         }
 
         // USBエラー
         public static Exception ErrUsbResult(string command, int result)
         {
-            return new Exception(string.Format(string.Format("{0}\r\n{1}{2}",
-                Resources.ErrUsbResult, command, result)));
+            return new Exception(string.Format(Resources.ErrUsbResult, command, result));
         }
 
         // ファームバージョン変換

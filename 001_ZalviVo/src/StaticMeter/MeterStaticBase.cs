@@ -403,7 +403,7 @@ namespace ZalviVo.StaticMeter
         {
             for (int i = 0; i < MainChs.Count; i++)
             {
-                if (MainChs[i].Use && MainChs[i].BoxType != BoxMode.Nothing)
+                if (MainChs[i].Use && MainChs[i].BoxType != SwitchBox.Nothing)
                 {
                     int st = (MainChs[i].Ch / 10) * 10;
                     int ed = st + 9;

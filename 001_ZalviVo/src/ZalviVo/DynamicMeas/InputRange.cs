@@ -41,6 +41,14 @@ namespace ZalviVo.DynamicMeas
 
         /// <summary>52000με</summary>
         [StringValue("52000")]
-        R52000 = (1u << 9)
+        R52000 = (1u << 9),
+
+        /// <summary>50με</summary>
+        [StringValue("50")]
+        R50 = (1u << 10),
+
+        /// <summary>200με</summary>
+        [StringValue("200")]
+        R200 = (1u << 11)
     }
 }

@@ -17,6 +17,14 @@ namespace ZalviVo.DynamicMeas
 
         /// <summary>Butter 8次</summary>
         [StringValue("8次バターワース"), ParamInt(3)]
-        Butter8 = (1u << 3)
+        Butter8 = (1u << 3),
+
+        /// <summary>Bessel 4次</summary>
+        [StringValue("4次ベッセル"), ParamInt(4)]
+        Bessel4 = (1u << 4),
+
+        /// <summary>Butter 4次</summary>
+        [StringValue("4次バターワース"), ParamInt(5)]
+        Butter4 = (1u << 5)
     }
 }

@@ -26,5 +26,9 @@ namespace ZalviVo.DynamicMeas
         /// <summary>熱電対J</summary>
         [StringValue("熱電対J"), ParamInt(22)]
         ThermoJ = (1u << 5),
+
+        /// <summary>ブリッジ電圧 = 1V</summary>
+        [StringValue("ブリッジ電圧 1V"), ParamInt(17)]
+        Bridge1V = (1u << 6),
     }
 }

@@ -6,7 +6,7 @@ namespace ZalviVo.DynamicMeas
 
         Full = 0x5,
 
-        Noting = 0x32,
+        Nothing = 0x32,
 
         MountErr = 0x38,
         UnmountErr = 0x3a,
