@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using Xunit;
 using ZalviVo;
 
@@ -11,11 +11,11 @@ namespace IxlaZo.Tests
     public class InterfaceLanTests
     {
         /// <summary>127.0.0.1の空きポートで1接続だけ受け、受信したコマンドに答える</summary>
-        private static InterfaceBase Connect(Func<string, byte[]> answer, out Task server)
+        private static InterfaceBase Connect(Func<string, byte[]> answer, out Thread server)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            server = Task.Run(() =>
+            server = new Thread(() =>
             {
                 using (TcpClient client = listener.AcceptTcpClient())
                 {
@@ -33,6 +33,7 @@ namespace IxlaZo.Tests
                     }
                 }
             });
+            server.Start();
             var param = new InterfaceParam { LanHost = "127.0.0.1", LanPort = ((IPEndPoint)listener.LocalEndpoint).Port };
             InterfaceBase lan = InterfaceBase.CreateInterface(InterfaceType.LAN);
             lan.Timeout = 2000;
@@ -55,7 +56,7 @@ namespace IxlaZo.Tests
                     case "BAL": return Encoding.ASCII.GetBytes("ERR 1\r\n");
                 }
                 return Encoding.ASCII.GetBytes("OK\r\n");
-            }, out Task server);
+            }, out Thread server);
 
             lan.Write("VER\r\n");
             Assert.Equal("TMR-311 VER1.0A", lan.ReadLine());
@@ -82,13 +83,13 @@ namespace IxlaZo.Tests
             Assert.Equal("ERR 1", lan.ReadLine());
 
             lan.Close();
-            Assert.True(server.Wait(2000));
+            Assert.True(server.Join(2000));
         }
 
         [Fact]
         public void ReadTimesOutWhenMeterIsSilent()
         {
-            InterfaceBase lan = Connect(cmd => new byte[0], out Task server);
+            InterfaceBase lan = Connect(cmd => new byte[0], out Thread server);
             lan.Timeout = 300;
             lan.Write("ST\r\n");
             Assert.ThrowsAny<Exception>(() => lan.ReadLine());

@@ -13,11 +13,8 @@ namespace ZalviVo
         {
             m_client = new TcpClient();
             m_client.NoDelay = true;
-            if (!m_client.ConnectAsync(param.LanHost, param.LanPort).Wait(Timeout))
-            {
-                Close();
-                throw new SocketException((int)SocketError.TimedOut);
-            }
+            m_client.SendTimeout = Timeout;
+            m_client.Connect(param.LanHost, param.LanPort);
             Port = m_client.GetStream();
         }
 
