@@ -64,7 +64,7 @@ namespace IxlaZo {
 						continue;
 					}
 					thrmeter.Meter.DoMeasureChArea(new int[] { sa1, sa2 });
-					thrmeter.Meter.DoInitialMeasure(ref s);
+					thrmeter.Meter.DoInitialMeasure(out s);
 					mtext.Add(s);
 					sa1 = sa2 = array[i];
 				}
@@ -82,10 +82,10 @@ namespace IxlaZo {
 					mv.Initial();
 					for (int i = 0; i < mtext.Count; i++) {
 						s = mtext[i];
-						thrmeter.Meter.MeasureStringToValue(mv, ref s);
+						thrmeter.Meter.MeasureStringToValue(mv, in s);
 					}
 					mv.Time = dateTime;
-					mv.Torigger = ToriggerType.INITIAL;
+					mv.Torigger = ToriggerType.Initial;
 					thrmeter.buffMeasValue.InsertLast(mv);
 				}
 			} catch (Exception ex) {

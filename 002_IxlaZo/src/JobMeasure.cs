@@ -52,7 +52,7 @@ namespace IxlaZo {
 					}
 					MeasureValue mv = thrmeter.buffMeasValue[thrmeter.buffMeasValue.Count];
 					mv.Initial();
-					thrmeter.Meter.MeasureStringToValue(mv, ref mtext);
+					thrmeter.Meter.MeasureStringToValue(mv, in mtext);
 					mv.Time = dateTime;
 					mv.Torigger = Torigger;
 					thrmeter.buffMeasValue.InsertLast(mv);

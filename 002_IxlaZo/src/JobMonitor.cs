@@ -43,7 +43,7 @@ namespace IxlaZo {
 				
 				lock (thrmeter.monitorValue) {
 					thrmeter.monitorValue.Initial();
-					thrmeter.Meter.MeasureStringToValue(thrmeter.monitorValue, ref mtext);
+					thrmeter.Meter.MeasureStringToValue(thrmeter.monitorValue, in mtext);
 					thrmeter.monitorValue.Time = dateTime;
 				}
 			} catch (Exception ex) {

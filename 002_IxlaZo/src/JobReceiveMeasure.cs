@@ -37,9 +37,9 @@ namespace IxlaZo {
 					}
 					MeasureValue mv = thrmeter.buffMeasValue[thrmeter.buffMeasValue.Count];
 					mv.Initial();
-					thrmeter.Meter.MeasureStringToValue(mv, ref mtext);
+					thrmeter.Meter.MeasureStringToValue(mv, in mtext);
 					mv.Time = dateTime;
-					mv.Torigger = ToriggerType.TIME;
+					mv.Torigger = ToriggerType.Interval;
 					thrmeter.buffMeasValue.InsertLast(mv);
 				}
 			} catch (Exception ex) {

@@ -91,7 +91,7 @@ namespace IxlaZo
             set
             {
                 // 上書きの場合は測定器を新規に作る
-                if (value == MeterType.NoOverwrite)
+                if (value == MeterType.Static)
                 {
                     var bak = new MeterStaticBase();
                     bak.Copy(Meter);
@@ -128,7 +128,7 @@ namespace IxlaZo
             ColWidthInterval = new ListInt();
             ColWidthMeasData = new ListInt();
             IsRowFilter = false;
-            DataRowFilter = ToriggerType.GR;
+            DataRowFilter = ToriggerType.Manual;
             MeasData = new MeasDataTable();
             Modify = false;
             FilePath = string.Empty;

@@ -111,22 +111,22 @@ namespace IxlaZo
 			switch (name)
 			{
 				case ColDate:
-					if (((DateTime)value).IsValid())
+					if (Function.IsValid((DateTime)value))
 						str = ((DateTime)value).ToString(Properties.Resources.FmtDate);
 					break;
 				case ColTime:
-					if (((DateTime)value).IsValid())
+					if (Function.IsValid((DateTime)value))
 						str = ((DateTime)value).ToString(Properties.Resources.FmtTime);
 					break;
 				case ColSpan:
-					if (((TimeSpan)value).IsValid())
+					if (Function.IsValid((TimeSpan)value))
 						str = ((TimeSpan)value).ToString();
 					break;
 				case ColControl:
 					str = CommonAttribute.GetStringValue((System.Enum)value);
 					break;
 				case ColRepeat:
-					if (((int)value).IsValid())
+					if (Function.IsValid((int)value))
 						str = value.ToString();
 					break;
 				default:

@@ -72,7 +72,7 @@ namespace IxlaZo
 			switch (name)
 			{
 				case ColOffset:
-					if (((double)value).IsValid())
+					if (Function.IsValid((double)value))
 						str = ((double)value).ToString("G");
 					break;
 				default:

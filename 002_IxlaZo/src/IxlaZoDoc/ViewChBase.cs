@@ -151,12 +151,12 @@ namespace IxlaZo
             switch (name)
             {
                 case ColPoint:
-                    if (((int)value).IsValid()) result = 0d.ToString("F" + ((int)value).ToString());
+                    if (Function.IsValid((int)value)) result = 0d.ToString("F" + ((int)value).ToString());
                     break;
 
                 case ColLimitUp:
                 case ColLimitLow:
-                    if (((double)value).IsValid()) result = ((double)value).ToString("G");
+                    if (Function.IsValid((double)value)) result = ((double)value).ToString("G");
                     break;
                 default:
                     result = value.ToString();

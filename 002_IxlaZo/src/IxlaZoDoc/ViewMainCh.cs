@@ -172,10 +172,10 @@ namespace IxlaZo
                     break;
 
                 case ColNetId:
-                    if (((int)value).IsValid()) result = ((int)value).ToString("D7");
+                    if (Function.IsValid((int)value)) result = ((int)value).ToString("D7");
                     break;
                 case ColOffset:
-                    if (((double)value).IsValid()) result = ((double)value).ToString("G");
+                    if (Function.IsValid((double)value)) result = ((double)value).ToString("G");
                     break;
                 default:
                     result = base.CreateString(in name, in value);

@@ -84,7 +84,7 @@ namespace IxlaZo
             m_calcFunc = null;
 
             m_sound = new ZalviVo.SoundAlarm();
-            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.PlayFile : ZalviVo.SoundType.Sound;
+            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.WavFile : ZalviVo.SoundType.Beep;
             m_sound.SoundFile(Properties.Settings.Default.alarmWaveFile);
 
             typeof(DataGridView)
@@ -121,7 +121,7 @@ namespace IxlaZo
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                if (doc.UseMeter == ZalviVo.StaticMeter.MeterType.Tds500)
+                if (doc.UseMeter == ZalviVo.StaticMeter.MeterType.Static)
                 {
                     DateTime startTime = DateTime.Now;
                     Type[] types = new[] { typeof(ZalviVo.StaticMeter.MeterTds530), typeof(ZalviVo.StaticMeter.MeterTds540) };
@@ -173,7 +173,7 @@ namespace IxlaZo
             m_listUseLimit = CreateUseLimitList();
             m_dtConnect = DateTime.MinValue;
             m_doSwitch = false;
-            m_useTorigger = ZalviVo.StaticMeter.ToriggerType.No;
+            m_useTorigger = ZalviVo.StaticMeter.ToriggerType.Nothing;
             timerMain.Enabled = true;
             butSettingSheet.Text = System.IO.Path.GetFileNameWithoutExtension(doc.FilePath);
             labClock.Text = DateTime.Now.ToString("hh\\:mm\\:ss");
@@ -561,21 +561,21 @@ namespace IxlaZo
             }
 
             //newTorigger：レイヤー接続するトリガ
-            newTorigger = ZalviVo.StaticMeter.ToriggerType.No;
-            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Switch))
+            newTorigger = ZalviVo.StaticMeter.ToriggerType.Nothing;
+            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Manual))
             {
-                newTorigger |= ZalviVo.StaticMeter.ToriggerType.Switch;
-                m_useTorigger &= ~ZalviVo.StaticMeter.ToriggerType.Switch;
+                newTorigger |= ZalviVo.StaticMeter.ToriggerType.Manual;
+                m_useTorigger &= ~ZalviVo.StaticMeter.ToriggerType.Manual;
             }
             if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Interval))
             {   //インターバルでの自動測定
                 newTorigger |= m_calcInterval.CheckToNext()
-                    ? ZalviVo.StaticMeter.ToriggerType.Interval : ZalviVo.StaticMeter.ToriggerType.No;
+                    ? ZalviVo.StaticMeter.ToriggerType.Interval : ZalviVo.StaticMeter.ToriggerType.Nothing;
             }
             if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm))
             {   //アラームでの自動測定
                 newTorigger |= alarm
-                    ? ZalviVo.StaticMeter.ToriggerType.Alarm : ZalviVo.StaticMeter.ToriggerType.No;
+                    ? ZalviVo.StaticMeter.ToriggerType.Alarm : ZalviVo.StaticMeter.ToriggerType.Nothing;
             }
             if (Meter.IsEnableInterface)
             {
@@ -585,7 +585,7 @@ namespace IxlaZo
                     m_doSwitch = false;
                     m_threadMeter.SwitchJob(CreateMeterSwitch(Meter.Name));
                 }
-                if(newTorigger != ZalviVo.StaticMeter.ToriggerType.No)
+                if(newTorigger != ZalviVo.StaticMeter.ToriggerType.Nothing)
                 {
                     m_threadMeter.MeasureJob(newTorigger);
                 }
@@ -628,7 +628,7 @@ namespace IxlaZo
         {
             if (m_threadMeter.IsMeasureDoing || !Meter.IsEnableInterface) return; //測定中
 
-            m_useTorigger |= ZalviVo.StaticMeter.ToriggerType.Switch;
+            m_useTorigger |= ZalviVo.StaticMeter.ToriggerType.Manual;
         }
 
         private void butMonitor_Click(object sender, EventArgs e)
@@ -684,7 +684,7 @@ namespace IxlaZo
                 if (butMonitor.BackColor != System.Drawing.SystemColors.Highlight)
                 {   //モニターが監視をしていなかったら
                     if (dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm) || //アラーム被選択 or
-                        dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Monitor)) //モニタートリガ被選択
+                        dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Freerun)) //モニタートリガ被選択
                         butMonitor_Click(butMonitor, EventArgs.Empty);
                 }
             }
@@ -743,7 +743,7 @@ namespace IxlaZo
         {
             DlgAlarmSetting dlg = new DlgAlarmSetting();
             if (dlg.ShowDialog() != DialogResult.OK) return;
-            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.PlayFile : ZalviVo.SoundType.Sound;
+            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.WavFile : ZalviVo.SoundType.Beep;
             m_sound.SoundFile(Properties.Settings.Default.alarmWaveFile);
             if (!this.IsHidden)
             {

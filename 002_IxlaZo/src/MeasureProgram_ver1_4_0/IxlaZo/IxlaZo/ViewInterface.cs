@@ -58,7 +58,7 @@ namespace IxlaZo
         private void ViewInterface_Load(object sender, EventArgs e)
         {
             // *** 測定器 ***
-            foreach (StaticMeter.MeterType type in Enum.GetValues(typeof(StaticMeter.MeterType)))
+            foreach (ZalviVo.StaticMeter.MeterType type in Enum.GetValues(typeof(ZalviVo.StaticMeter.MeterType)))
             {
                 cmbUseMeter.Items.Add(type.GetStringValue());
             }
@@ -69,7 +69,7 @@ namespace IxlaZo
             {
                 cmbInterface.Items.Add(type.GetStringValue());
             }
-            cmbInterface.Items.Remove(InterfaceType.RSPort.GetStringValue());
+            cmbInterface.Items.Remove(InterfaceType.RS232C.GetStringValue());
 
             // *** シリアルポート ***
             for (int loop = 1; loop <= 8; loop++)
@@ -111,7 +111,7 @@ namespace IxlaZo
         public void UpdateDocument()
         {
             // *** 測定器 ***
-            cmbUseMeter.SelectedItem = StaticMeter.MeterType.S5L.GetStringValue();
+            cmbUseMeter.SelectedItem = ZalviVo.StaticMeter.MeterType.Static.GetStringValue();
 
             // *** インターフェース ***
             cmbInterface.SelectedItem = Document.Meter.IFType.GetStringValue();
@@ -183,7 +183,7 @@ namespace IxlaZo
                 control.Visible = false;
             }
 
-            if ((string)cmbInterface.SelectedItem == InterfaceType.LANPort.GetStringValue())
+            if ((string)cmbInterface.SelectedItem == InterfaceType.LAN.GetStringValue())
             {
                 for (int loop = 0; loop < arControl1.Length; loop++)
                 {
@@ -193,7 +193,7 @@ namespace IxlaZo
                     arControl2[loop].Visible = true;
                 }
             }
-            else if ((string)cmbInterface.SelectedItem == InterfaceType.RSPort.GetStringValue())
+            else if ((string)cmbInterface.SelectedItem == InterfaceType.RS232C.GetStringValue())
             {
                 for (int loop = 0; loop < arControlRs1.Length; loop++)
                 {
@@ -213,9 +213,9 @@ namespace IxlaZo
         private void cmbInterface_SelectionChangeCommitted(object sender, EventArgs e)
         {
             // *** インターフェース ***
-            InterfaceType ifType = InterfaceType.LANPort;
-            if ((string)cmbInterface.SelectedItem == InterfaceType.RSPort.GetStringValue()) ifType = InterfaceType.RSPort;
-            else if ((string)cmbInterface.SelectedItem == InterfaceType.Constant.GetStringValue()) ifType = InterfaceType.Constant;
+            InterfaceType ifType = InterfaceType.LAN;
+            if ((string)cmbInterface.SelectedItem == InterfaceType.RS232C.GetStringValue()) ifType = InterfaceType.RS232C;
+            else if ((string)cmbInterface.SelectedItem == InterfaceType.USB.GetStringValue()) ifType = InterfaceType.USB;
 
             // 設定値に変更があるか
             if (ifType == Document.Meter.IFType) return;

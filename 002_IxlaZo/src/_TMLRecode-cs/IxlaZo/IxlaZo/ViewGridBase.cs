@@ -483,7 +483,7 @@ namespace IxlaZo
 
 		protected virtual void dataGridView_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			DataGridViewHitTestInfo hit = dataGridView.HitTest(e.X, e.Y);
+			DataGridView.HitTestInfo hit = dataGridView.HitTest(e.X, e.Y);
 			if (hit.Type != DataGridViewHitTestType.Cell)
 				return;
 

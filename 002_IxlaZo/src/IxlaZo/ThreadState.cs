@@ -1,9 +1,0 @@
-namespace IxlaZo
-{
-    public enum ThreadState
-    {
-        Run,
-        Ending,
-        Dispose,
-    }
-}
