@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -82,7 +83,10 @@ namespace WeifenLuo.WinFormsUI.Docking
         public void LoadFromXml(string fileName, DeserializeDockContent deserializeContent)
         {
             var doc = new XmlDocument();
-            doc.Load(fileName);
+            using (Stream stream = File.OpenRead(fileName))
+            {
+                doc.Load(stream);
+            }
             foreach (XmlElement element in doc.DocumentElement.GetElementsByTagName("Content"))
             {
                 DockContent content = deserializeContent(element.GetAttribute("PersistString")) as DockContent;
