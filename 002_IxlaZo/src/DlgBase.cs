@@ -10,6 +10,7 @@ namespace IxlaZo
     {
         /// <summary>入力欄を上から並べる領域</summary>
         protected FlowLayoutPanel Body;
+        private readonly FlowLayoutPanel m_buttons;
 
         public DlgBase()
         {
@@ -18,21 +19,30 @@ namespace IxlaZo
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            Padding = new Padding(8);
 
-            Body = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill, WrapContents = false };
-            FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom };
+            Body = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, WrapContents = false };
+            m_buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
             Button butCancel = new Button { Text = "キャンセル", DialogResult = DialogResult.Cancel };
             Button butOK = new Button { Text = "OK" };
             butOK.Click += (sender, e) => { if (OnOK()) { DialogResult = DialogResult.OK; } };
-            buttons.Controls.Add(butCancel);
-            buttons.Controls.Add(butOK);
+            m_buttons.Controls.Add(butCancel);
+            m_buttons.Controls.Add(butOK);
             Controls.Add(Body);
-            Controls.Add(buttons);
+            Controls.Add(m_buttons);
             AcceptButton = butOK;
             CancelButton = butCancel;
+        }
+
+        /// <summary>入力欄の大きさに合わせ、OK / キャンセルをその下に置く</summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            Size body = Body.GetPreferredSize(Size.Empty);
+            Size buttons = m_buttons.GetPreferredSize(Size.Empty);
+            int width = System.Math.Max(body.Width, buttons.Width);
+            Body.Bounds = new Rectangle(8, 8, body.Width, body.Height);
+            m_buttons.Bounds = new Rectangle(8 + width - buttons.Width, 16 + body.Height, buttons.Width, buttons.Height);
+            ClientSize = new Size(width + 16, body.Height + buttons.Height + 24);
+            base.OnLoad(e);
         }
 
         /// <summary>OKで入力を反映する (falseなら閉じない)</summary>
