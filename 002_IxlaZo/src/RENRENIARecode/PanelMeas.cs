@@ -166,6 +166,8 @@ namespace IxlaZo
             Meter = meter;
             m_doc = doc;
             bindSource.DataSource = CreateMonitorList();
+            dataGridView.DataSource = null;         // バインドし直す (Monoは新しいリストの値を表示しないため)
+            dataGridView.DataSource = bindSource;
             m_calcFunc = new CalcFunction();
             m_calcFunc.CreateFunctions(m_doc.DataNos);
             m_dataMonitor = m_doc.MeasData.NewRow();
@@ -727,6 +729,8 @@ namespace IxlaZo
             var list = CreateMonitorList();
             UpdateMonitorValue(list, m_dataMonitor);
             bindSource.DataSource = list;
+            dataGridView.DataSource = null;         // バインドし直す (Monoは新しいリストの値を表示しないため)
+            dataGridView.DataSource = bindSource;
 
             if (butMonitor.BackColor != System.Drawing.SystemColors.Highlight) return; //停止中の場合
 
