@@ -29,6 +29,8 @@ namespace MeterStub
         /// <summary>TMR: the unit type of each unit slot (STA 2)</summary>
         public string[] Units = { "TMR-321" };
         public int Port { get; private set; }
+        /// <summary>Every command received, in order</summary>
+        public readonly List<string> Received = new List<string>();
 
         private TcpListener m_listener;
         private readonly object m_lock = new object();
@@ -131,7 +133,11 @@ namespace MeterStub
                     string command = line.ToString().TrimEnd('\r');
                     line.Clear();
                     byte[] answer;
-                    lock (m_lock) { answer = Model.StartsWith("TMR") ? Tmr(command) : Tds(command); }
+                    lock (m_lock)
+                    {
+                        lock (Received) { Received.Add(command); }
+                        answer = Model.StartsWith("TMR") ? Tmr(command) : Tds(command);
+                    }
                     Send(stream, send, answer);
                 }
             }

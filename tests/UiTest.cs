@@ -1,0 +1,27 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using Xunit;
+
+namespace IxlaZo.Tests
+{
+    /// <summary>Tests that use WinForms controls run one at a time on one thread.</summary>
+    [CollectionDefinition("UI", DisableParallelization = true)]
+    public class UiCollection { }
+
+    public static class Ui
+    {
+        /// <summary>Pumps the message queue until the condition holds (false after the time-out).</summary>
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > milliseconds) return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+    }
+}
