@@ -655,6 +655,7 @@ namespace ZalviVo.DynamicMeas
             }
             if (names.Count == 0) return;
             this.ReadTotalSize = totalSize;
+            this.ReadCompleteSize = 0;
             for (int i = 0; i < names.Count; i++)
             {
                 if (Path.GetExtension(names[i]) != ".dat")
@@ -723,6 +724,7 @@ namespace ZalviVo.DynamicMeas
             string[] data = this.Interface.ReadLine().Split(',');
             int sampNum = int.Parse(data[0]);
             this.ReadTotalSize = sampNum * data.Length * 2;
+            this.ReadCompleteSize = 0;
             string fileName = DateTime.Now.ToString("yyyyMMdd_HHmmss");
             using (FileStream fs = File.Open(
                  string.Format("{0}\\{1}_{2}.dat", Function.PathMeasDataDir, this.SerialCode, fileName),

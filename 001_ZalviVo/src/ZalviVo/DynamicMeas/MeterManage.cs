@@ -63,7 +63,7 @@ namespace ZalviVo.DynamicMeas
             MsgMap = null;
 
             ThreadAsync();
-            while (MsgMap == null)
+            while (MsgMap == null || !MsgMap.IsHandleCreated)
             {
                 System.Threading.Thread.Sleep(0);
             }
