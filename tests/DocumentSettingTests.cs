@@ -27,16 +27,15 @@ namespace IxlaZo.Tests
             Assert.Equal(new[] { "Step", "Time", "Torigger", "Comment", "Main2", "Sub1", "DataNo0" },
                 new[] { 0, 1, 2, 3, 4, 5, 6 }.Select(i => data.Columns[i].ColumnName));
 
+            var shown = data.AsEnumerable().ToList();    // the rows the measured-data view shows
             data.Rows[data.ActiveStep]["Time"] = DateTime.Now;
             data.Rows[data.ActiveStep]["Time"] = DateTime.Now;
             Assert.Equal(2, data.ActiveStep);
             Assert.Equal(2, changed);
-            Assert.Equal(3, data.Rows.Count);
+            Assert.Same(data.Rows[2], shown[2]);          // the next row to measure is among them
             Assert.Equal(3, data.Rows[2]["Step"]);
             data.Rows[0]["Time"] = DateTime.Now;          // an earlier row does not move the step
             Assert.Equal(2, data.ActiveStep);
-            data.ActiveStep = 5;                          // the step change adds the rows up to it
-            Assert.Equal(6, data.Rows.Count);
 
             doc.MainChs[2].Use = false;
             doc.ExtChs[3].Use = true;

@@ -171,9 +171,9 @@ namespace IxlaZo.Tests
                 Assert.Equal("TDS-540", panel.Meter.Name);
 
                 var butMeasure = (Button)typeof(PanelMeas).GetField("butMeasure", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
-                Assert.True(Ui.WaitFor(() => panel.Meter.IsEnableInterface));   // the panel's thread connects
+                Assert.True(Ui.WaitFor(() => panel.Meter.IsEnableInterface && butMeasure.Enabled), "not connected");   // the panel's thread connects
                 butMeasure.PerformClick();
-                Assert.True(Ui.WaitFor(() => doc.MeasData.ActiveStep == 1));
+                Assert.True(Ui.WaitFor(() => doc.MeasData.ActiveStep == 1), "no row measured");
                 DataRow row = doc.MeasData.Rows[0];
                 Assert.Equal(200.0, row["Main1"]);                 // 100.5 * 2 - 1
                 Assert.Equal(-20.25, row["Main2"]);

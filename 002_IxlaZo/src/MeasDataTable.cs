@@ -9,12 +9,14 @@ namespace IxlaZo
 {
     /// <summary>
     /// 計測データの表
-    /// 1行が1ステップ(Step, Time, Torigger, Comment と使用チャンネルの列)。
+    /// 1行が1ステップ(Step, Time, Torigger, Comment と使用チャンネルの列)で、行はCountStepだけ用意しておく。
     /// ActiveStep は計測済みのステップ数で、Rows[ActiveStep] が次に計測する行。
     /// その行に日時が入るとステップを進める。
     /// </summary>
     public class MeasDataTable : DataTable
     {
+        /// <summary>用意するステップ数</summary>
+        private const int CountStep = 10000;
         private int m_activeStep;
 
         /// <summary>ActiveStepが変わった</summary>
@@ -27,7 +29,7 @@ namespace IxlaZo
                 Columns.Add(type.ToString(), GetColType(type));
             }
             m_activeStep = 0;
-            AddStepRow();
+            AddStepRows();
         }
 
         /// <summary>計測済みのステップ数</summary>
@@ -37,19 +39,20 @@ namespace IxlaZo
             set
             {
                 m_activeStep = Math.Max(0, value);
-                while (Rows.Count <= m_activeStep)
-                {
-                    AddStepRow();
-                }
+                AddStepRows();
                 ActiveStepChanged?.Invoke(this, new ActiveStepChangedEventArgs());
             }
         }
 
-        private void AddStepRow()
+        /// <summary>CountStep行と、次に計測する行までを用意する</summary>
+        private void AddStepRows()
         {
-            DataRow row = NewRow();
-            row[ColumnType.Step.ToString()] = Rows.Count + 1;
-            Rows.Add(row);
+            while (Rows.Count < CountStep || Rows.Count <= m_activeStep)
+            {
+                DataRow row = NewRow();
+                row[ColumnType.Step.ToString()] = Rows.Count + 1;
+                Rows.Add(row);
+            }
         }
 
         /// <summary>次に計測する行に日時が入ったらステップを進める</summary>

@@ -167,8 +167,15 @@ namespace MeterStub
         private Dictionary<string, double> ReadValues()
         {
             var values = new Dictionary<string, double>();
-            string[] lines;
-            try { lines = File.ReadAllLines(ValuesFile); } catch (IOException) { return values; }
+            List<string> lines = new List<string>();
+            try
+            {
+                using (var reader = new StreamReader(new FileStream(ValuesFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
+                {
+                    for (string line = reader.ReadLine(); line != null; line = reader.ReadLine()) lines.Add(line);
+                }
+            }
+            catch (IOException) { return values; }   // being written: read it again next time
             foreach (string text in lines)
             {
                 string[] items = text.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
