@@ -95,6 +95,8 @@ namespace IxlaZo
             dataGridView.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.False;
             dataGridView.AutoGenerateColumns = false;
             dataGridView.DataSource = bindSource;
+            // リストを替えたらバインドし直す (Monoは新しいリストの値を表示しないため)
+            bindSource.DataSourceChanged += (sender, e) => { dataGridView.DataSource = null; dataGridView.DataSource = bindSource; };
 
             DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
             column.Name = ColName;
@@ -166,8 +168,6 @@ namespace IxlaZo
             Meter = meter;
             m_doc = doc;
             bindSource.DataSource = CreateMonitorList();
-            dataGridView.DataSource = null;         // バインドし直す (Monoは新しいリストの値を表示しないため)
-            dataGridView.DataSource = bindSource;
             m_calcFunc = new CalcFunction();
             m_calcFunc.CreateFunctions(m_doc.DataNos);
             m_dataMonitor = m_doc.MeasData.NewRow();
@@ -729,8 +729,6 @@ namespace IxlaZo
             var list = CreateMonitorList();
             UpdateMonitorValue(list, m_dataMonitor);
             bindSource.DataSource = list;
-            dataGridView.DataSource = null;         // バインドし直す (Monoは新しいリストの値を表示しないため)
-            dataGridView.DataSource = bindSource;
 
             if (butMonitor.BackColor != System.Drawing.SystemColors.Highlight) return; //停止中の場合
 
