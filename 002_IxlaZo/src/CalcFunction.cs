@@ -110,16 +110,10 @@ namespace IxlaZo
                 {
                     result &= CollectRefChs(item.DataNo, found, visiting);
                 }
-                else if (item.ColName != null)
+                else if (item.ColName != null && MeasDataTable.ParseColName(item.ColName, out ColumnType type, out int ch))
                 {
-                    string[] types = { ColumnType.Main.ToString(), ColumnType.Sub.ToString(), ColumnType.Extend.ToString() };
-                    for (int i = 0; i < types.Length; i++)
-                    {
-                        if (item.ColName.StartsWith(types[i]) && int.TryParse(item.ColName.Substring(types[i].Length), out int ch))
-                        {
-                            found[i].Add(ch);
-                        }
-                    }
+                    int kind = Array.IndexOf(new[] { ColumnType.Main, ColumnType.Sub, ColumnType.Extend }, type);
+                    if (kind >= 0) found[kind].Add(ch);
                 }
             }
             visiting.Remove(no);

@@ -84,7 +84,7 @@ namespace IxlaZo
         }
 
         /// <summary>列名を種類と番号に分ける</summary>
-        private static bool ParseColName(string name, out ColumnType type, out int ch)
+        internal static bool ParseColName(string name, out ColumnType type, out int ch)
         {
             int pos = name.Length;
             while (pos > 0 && char.IsDigit(name[pos - 1])) pos--;
