@@ -203,12 +203,6 @@ namespace WeifenLuo.WinFormsUI.Docking
             SetState(dockState);
         }
 
-        public new void Show()
-        {
-            if (DockPanel != null) { Show(DockPanel, m_state == DockState.Hidden || m_state == DockState.Unknown ? ShowHint : m_state); }
-            else { base.Show(); }
-        }
-
         public new void Hide()
         {
             base.Hide();
