@@ -109,6 +109,8 @@ namespace IxlaZo.Tests
                 Assert.Contains("LH2", m_stub.Stub.Received);
                 Assert.Contains("FH5", m_stub.Stub.Received);
                 Assert.Equal(2, m_stub.Stub.Received.Count(c => c == "IT"));
+                // the switches are all off: recording stays off around the measurement
+                Assert.Empty(m_stub.Stub.Received.Intersect(new[] { "DM1", "CF1", "PS1" }));
             }
         }
 

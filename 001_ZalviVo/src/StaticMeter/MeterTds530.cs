@@ -137,19 +137,19 @@ namespace ZalviVo.StaticMeter
             int state = recode ? 1 : 0;
 
             // SPR0-1 記録器能OFF    
-            if (Switch.DataMem != state)
+            if (Switch.DataMem == 1)
             {
                 string cmd = string.Format("DM{0}", state);
                 WriteReadLine(in cmd);
             }
             // SPR0-1 記録器能OFF    
-            if (Switch.MemCard != state)
+            if (Switch.MemCard == 1)
             {
                 string cmd = string.Format("CF{0}", state);
                 WriteReadLine(in cmd);
             }
             // SPR0-1 記録器能OFF    
-            if (Switch.Printer != state)
+            if (Switch.Printer == 1)
             {
                 string cmd = string.Format("PS{0}", state);
                 WriteReadLine(in cmd);

@@ -132,13 +132,20 @@ namespace ZalviVo
             return response;
         }
 
+        /// <summary>ポートから受信する</summary>
+        /// <returns>受信したバイト数</returns>
+        protected virtual int ReadPort(byte[] buffer, int size)
+        {
+            Port.ReadTimeout = Timeout;
+            return Port.Read(buffer, 0, size);
+        }
+
         /// <summary>受信バッファが空なら受信する</summary>
         private void FillRecv()
         {
             if (m_recvPos < m_recvLen) { return; }
-            Port.ReadTimeout = Timeout;
             m_recvPos = 0;
-            m_recvLen = Port.Read(m_recv, 0, m_recv.Length);
+            m_recvLen = ReadPort(m_recv, m_recv.Length);
             if (m_recvLen <= 0)
             {
                 m_recvLen = 0;

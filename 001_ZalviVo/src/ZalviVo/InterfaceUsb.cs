@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Text;
 
 namespace ZalviVo
 {
@@ -11,6 +10,7 @@ namespace ZalviVo
     {
         private UsbDll m_dll;
         private int m_device;
+        private bool m_hasStatus;
 
         public override void Connect(InterfaceParam param)
         {
@@ -21,6 +21,7 @@ namespace ZalviVo
                 throw new Exception(string.Format(Properties.Resources.ErrConnect, count, param.UsbClass.Name));
             }
             m_device = 1;
+            m_hasStatus = m_dll.GetType().GetMethod(nameof(UsbDll.Status)).DeclaringType != typeof(UsbDll);
         }
 
         public override void Close()
@@ -31,7 +32,8 @@ namespace ZalviVo
 
         protected override int PortAvailable
         {
-            get { return m_dll.Status(); }
+            // Statusのない測定器用DLLでは受信済みのデータだけで答える
+            get { return m_hasStatus ? m_dll.Status() : 0; }
         }
 
         public override void Write(string command)
@@ -41,16 +43,23 @@ namespace ZalviVo
             if (result < 0) { throw Function.ErrUsbResult(command, result); }
         }
 
-        public override string ReadLine()
+        /// <summary>
+        /// 応答の長さは読むまでわからないので1バイトずつ読む
+        /// </summary>
+        protected override int ReadPort(byte[] buffer, int size)
         {
-            m_dll.SetReadTimeout(Math.Max(1, Timeout / 1000));
-            StringBuilder buffer = new StringBuilder(256);
-            int result = m_dll.ReadA(m_device, buffer);
-            if (result < 0) { throw Function.ErrUsbResult(LastCommand, result); }
-            return CheckResponse(buffer.ToString().TrimEnd('\r', '\n'));
+            return ReadB(buffer, 1);
         }
 
         public override void ReadBinary(byte[] buffer, int size)
+        {
+            ReadB(buffer, size);
+        }
+
+        /// <summary>
+        /// 測定器用DLLのReadBで読む(どの測定器用DLLにもある)
+        /// </summary>
+        private int ReadB(byte[] buffer, int size)
         {
             m_dll.SetReadTimeout(Math.Max(1, Timeout / 1000));
             GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
@@ -58,16 +67,12 @@ namespace ZalviVo
             {
                 int result = m_dll.ReadB(m_device, handle.AddrOfPinnedObject().ToInt32(), size);
                 if (result < 0) { throw Function.ErrUsbResult(LastCommand, result); }
+                return result;
             }
             finally
             {
                 handle.Free();
             }
-        }
-
-        public override bool DataAvailable()
-        {
-            return PortAvailable > 0;
         }
     }
 }
