@@ -104,8 +104,14 @@ namespace IxlaZo.Tests
             string path = Path.GetTempFileName();
             try
             {
-                File.WriteAllText(path, "not a setting sheet");
-                Assert.ThrowsAny<Exception>(() => new DocumentSetting().ReadFile(path));
+                // a setting sheet's head, as WriteFile and DocIdent write it, with another program's identity
+                using (var w = new BinaryWriter(File.Create(path), System.Text.Encoding.Unicode))
+                {
+                    w.Write(Function.AssemblyVersion().ToString());
+                    w.Write(Function.AssemblyVersion(Function.AssemblyZalviVo()).ToString());
+                    w.Write(Guid.NewGuid().ToString());
+                }
+                Assert.Throws<InvalidDataException>(() => new DocumentSetting().ReadFile(path));
             }
             finally
             {

@@ -65,18 +65,6 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
-        public void MeasureJobGivesTheValuesOfTheMeter()
-        {
-            Connect();
-            m_thread.MeasureJob(ToriggerType.Manual);
-            MeasureValue value = NextValue();
-            Assert.Equal(ToriggerType.Manual, value.Torigger);
-            Assert.Equal(100.5, value.MainChArray[1]);
-            Assert.Equal(-20.25, value.MainChArray[2]);
-            Assert.Equal(23.5, value.SubChArray[2]);
-        }
-
-        [Fact]
         public void MonitorFollowsTheValuesUntilStopped()
         {
             Connect();

@@ -37,8 +37,8 @@ namespace IxlaZo
 
             Button butAdd = new Button { Text = "→" };
             Button butRemove = new Button { Text = "←" };
-            butAdd.Click += (sender, e) => Move(lstAll, lstMonitor);
-            butRemove.Click += (sender, e) => Move(lstMonitor, lstAll);
+            butAdd.Click += (sender, e) => MoveSelected(lstAll, lstMonitor);
+            butRemove.Click += (sender, e) => MoveSelected(lstMonitor, lstAll);
             FlowLayoutPanel buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true };
             buttons.Controls.AddRange(new Control[] { butAdd, butRemove });
             FlowLayoutPanel lists = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
@@ -63,7 +63,7 @@ namespace IxlaZo
             return new ListViewItem(new[] { chInfo.UniqueName, chInfo.Name }) { Tag = chInfo };
         }
 
-        private static void Move(ListView from, ListView to)
+        private static void MoveSelected(ListView from, ListView to)
         {
             foreach (ListViewItem item in from.SelectedItems)
             {

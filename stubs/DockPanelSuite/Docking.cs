@@ -11,17 +11,14 @@ using System.Xml;
 
 namespace WeifenLuo.WinFormsUI.Docking
 {
-    public enum DockState { Unknown, Float, DockTopAutoHide, DockLeftAutoHide, DockBottomAutoHide, DockRightAutoHide, Document, DockTop, DockLeft, DockBottom, DockRight, Hidden }
+    public enum DockState { Unknown, Float, Document, DockTop, DockLeft, DockBottom, DockRight, Hidden }
 
     [Flags]
     public enum DockAreas { Float = 1, DockLeft = 2, DockRight = 4, DockTop = 8, DockBottom = 16, Document = 32 }
 
-    public enum DocumentStyle { DockingMdi, DockingWindow, DockingSdi, SystemMdi }
+    public enum DocumentStyle { DockingMdi }
 
-    public interface IDockContent
-    {
-        DockState DockState { get; }
-    }
+    public interface IDockContent { }
 
     public delegate IDockContent DeserializeDockContent(string persistString);
 
@@ -120,9 +117,9 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         public bool HideOnClose { get; set; }
 
-        public DockPanel DockPanel { get; private set; }
+        internal DockPanel DockPanel { get; private set; }
 
-        public DockState DockState
+        internal DockState DockState
         {
             get { return m_state; }
         }
