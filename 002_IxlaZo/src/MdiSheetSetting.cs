@@ -18,6 +18,7 @@ namespace IxlaZo
         private ViewMeasData viewMeasData;
         private Control activeView;
         private static int sheetNo = 0;
+        private readonly int thisSheetNo;
 
         public string FilePath
         {
@@ -35,7 +36,7 @@ namespace IxlaZo
 
             Document = new DocumentSetting();
 
-            sheetNo++;
+            thisSheetNo = ++sheetNo;
             UpdateTitle();
         }
 
@@ -159,7 +160,7 @@ namespace IxlaZo
             string title;
             if (string.IsNullOrEmpty(Document.FilePath))
             {
-                title = string.Format(Properties.Resources.FmtSheetTitle, Properties.Resources.StrSetting, sheetNo);
+                title = string.Format(Properties.Resources.FmtSheetTitle, Properties.Resources.StrSetting, thisSheetNo);
             }
             else
             {
