@@ -11,7 +11,7 @@ namespace IxlaZo.Tests
 
     public static class Ui
     {
-        /// <summary>Pumps the message queue until the condition holds (false after the time-out).</summary>
+        /// <summary>Pumps the message queue, idling as Application.Run does, until the condition holds (false after the time-out).</summary>
         public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -19,6 +19,7 @@ namespace IxlaZo.Tests
             {
                 if (watch.ElapsedMilliseconds > milliseconds) return false;
                 Application.DoEvents();
+                Application.RaiseIdle(EventArgs.Empty);
                 System.Threading.Thread.Sleep(20);
             }
             return true;

@@ -1,7 +1,8 @@
 // Stand-in for the docking library DockPanelSuite (WeifenLuo.WinFormsUI.Docking), which the package
 // registry here does not serve. Only what IxlaZo calls, written from those calls: a DockPanel that
 // hosts DockContent forms (documents as MDI children of the main form, panels docked on its edges
-// or floating), hiding and showing them, and saving and loading which panels are shown and where.
+// or floating), activating the document in front, hiding and showing them, and saving and loading
+// which panels are shown and where.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -33,10 +34,30 @@ namespace WeifenLuo.WinFormsUI.Docking
     public class DockPanel : Panel
     {
         private readonly List<DockContent> m_contents = new List<DockContent>();
+        private Form m_activeDocument;
 
         public DockPanel()
         {
             Visible = false;
+            Application.Idle += Application_Idle;
+        }
+
+        /// <summary>
+        /// Activates the document in front whenever another comes there, as the user clicks it or closes
+        /// the one before it: Mono raises no Activated event for an MDI child that is clicked.
+        /// </summary>
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            Form front = FindForm()?.ActiveMdiChild;
+            if (front == m_activeDocument) { return; }
+            m_activeDocument = front;
+            (front as DockContent)?.RaiseActivated();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Application.Idle -= Application_Idle;
+            base.Dispose(disposing);
         }
 
         public DocumentStyle DocumentStyle { get; set; }
@@ -130,6 +151,11 @@ namespace WeifenLuo.WinFormsUI.Docking
         }
 
         public event EventHandler DockStateChanged;
+
+        internal void RaiseActivated()
+        {
+            OnActivated(EventArgs.Empty);
+        }
 
         private bool IsDockStateValid(DockState state)
         {
