@@ -9,11 +9,6 @@ namespace IxlaZo.Tests
     [Collection("UI")]
     public class FormMainTests
     {
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-        }
-
         [Fact]
         public void TheSheetInFrontIsTheActiveOne()
         {
@@ -25,17 +20,17 @@ namespace IxlaZo.Tests
                 program.GetField("cmdArgs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new string[0]);
                 program.GetField("formMain", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, main);
                 main.Show();                                        // opens an empty sheet
-                Field<ToolStripMenuItem>(main, "tsmiNewSheetSetting").PerformClick();
+                Ui.Field<ToolStripMenuItem>(main, "tsmiNewSheetSetting").PerformClick();
                 Assert.True(Ui.WaitFor(() => main.MdiChildren.Length == 2));
                 Form sheet1 = main.MdiChildren[0], sheet2 = main.MdiChildren[1];
-                Assert.True(Ui.WaitFor(() => Field<Form>(main, "m_activeSheet") == sheet2));
+                Assert.True(Ui.WaitFor(() => Ui.Field<Form>(main, "m_activeSheet") == sheet2));
 
                 sheet1.Activate();                                  // as a click on it does
-                Assert.True(Ui.WaitFor(() => Field<Form>(main, "m_activeSheet") == sheet1), "the sheet clicked is not active");
+                Assert.True(Ui.WaitFor(() => Ui.Field<Form>(main, "m_activeSheet") == sheet1), "the sheet clicked is not active");
 
                 sheet1.Close();                                     // the sheet left in front becomes active
-                Assert.True(Ui.WaitFor(() => Field<Form>(main, "m_activeSheet") == sheet2), "the sheet left is not active");
-                Assert.True(Field<ToolStripDropDownButton>(main, "toolSheetSetting").Enabled);
+                Assert.True(Ui.WaitFor(() => Ui.Field<Form>(main, "m_activeSheet") == sheet2), "the sheet left is not active");
+                Assert.True(Ui.Field<ToolStripDropDownButton>(main, "toolSheetSetting").Enabled);
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
@@ -160,7 +159,7 @@ namespace IxlaZo.Tests
                 panel.Show(dockPanel, doc);
                 Assert.Equal("TDS-540", panel.Meter.Name);
 
-                var butMeasure = (Button)typeof(PanelMeas).GetField("butMeasure", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+                var butMeasure = Ui.Field<Button>(panel, "butMeasure");
                 Assert.True(Ui.WaitFor(() => panel.Meter.IsEnableInterface && butMeasure.Enabled), "not connected");   // the panel's thread connects
                 butMeasure.PerformClick();
                 Assert.True(Ui.WaitFor(() => doc.MeasData.ActiveStep == 1), "no row measured");

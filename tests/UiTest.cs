@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,6 +24,12 @@ namespace IxlaZo.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>A private field of a control, such as a form's button or menu item.</summary>
+        public static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
         }
     }
 }
