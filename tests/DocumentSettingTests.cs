@@ -99,6 +99,19 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
+        public void ACloneOfASheetIsAnUnsharedCopy()
+        {
+            var doc = new DocumentSetting();
+            doc.MainChs[1].Use = true;
+            doc.ColWidthMainCh.Add(80);
+            var clone = (DocumentSetting)doc.Clone();
+            Assert.Equal(new[] { 80 }, clone.ColWidthMainCh);
+            Assert.NotSame(doc.ColWidthMainCh, clone.ColWidthMainCh);
+            Assert.True(clone.MainChs[1].Use);
+            Assert.NotSame(doc.MainChs[1], clone.MainChs[1]);
+        }
+
+        [Fact]
         public void AFileThatIsNotASettingSheetIsRefused()
         {
             string path = Path.GetTempFileName();

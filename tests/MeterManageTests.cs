@@ -92,6 +92,24 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
+        public void WriteSettingTakesTheFourthOrderFilterOfATmr323()
+        {
+            m_stub.Stub.Units = new[] { "TMR-323" };
+            MeterArray meters = Meters();
+            MeterBase meter = meters[0];
+            meter.SetUnitType(0, MeasUnitType.Tmr323);
+            foreach (ChMeas ch in meter.ChList.Take(meter.SupportChUnit))
+            {
+                ch.Range = InputRange.R20000;
+                ch.LPFVal = 100;
+                ch.LPFType = LowPassFilter.Butter4;
+            }
+            Assert.Equal(EventType.Complete, Run(() => m_manage.ConnectJob(meters), "ResConnect").Type);
+            Assert.Equal(EventType.Complete, Run(m_manage.WriteSettingJob, "ResWriteSetting").Type);
+            lock (m_stub.Stub.Received) Assert.Contains("FPS 5", m_stub.Stub.Received);
+        }
+
+        [Fact]
         public void MonitorFillsTheTemperatureBufferUntilStopped()
         {
             Connected();

@@ -61,10 +61,18 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
-        public void RecodeChAreaWithNoChannelInUseIsAnError()
+        public void SettingsWithNoChannelInUseAreAnErrorUntilChannelsAreUsed()
         {
-            var meter = CreateMeter<MeterTds530>(1);
-            Assert.Throws<Exception>(() => meter.DoRecodeChArea());
+            using (var stub = new StubMeter("TDS-530", ""))
+            {
+                var meter = CreateMeter<MeterTds530>(stub.Port);
+                meter.DoConnect();
+                Assert.Throws<Exception>(() => meter.DoWriteSetting());
+                meter.AddUse(new[] { 2, 4 }, new int[0], new int[0]);
+                meter.DoWriteSetting();
+                Assert.Equal(new[] { 2, 4 }, meter.NowChArea);
+                meter.DoClose();
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -30,6 +32,23 @@ namespace IxlaZo.Tests
         public static T Field<T>(object obj, string name)
         {
             return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        /// <summary>Answers the next modal dialogs (message boxes) in turn, as a user's clicks do.</summary>
+        public static void Answer(params DialogResult[] answers)
+        {
+            var queue = new Queue<DialogResult>(answers);
+            Form answered = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f != answered);
+                if (dialog == null) return;
+                answered = dialog;
+                dialog.DialogResult = queue.Dequeue();
+                if (queue.Count == 0) timer.Dispose();
+            };
+            timer.Start();
         }
     }
 }

@@ -282,7 +282,7 @@ namespace IxlaZo
                         e.Cancel = true;
                         return;
                     case DialogResult.Yes:
-                        SaveOver();
+                        e.Cancel = !SaveOver();
                         break;
                 }
             }

@@ -104,7 +104,7 @@ namespace ZalviVo.DynamicMeas
             {
                 return false;
             }
-            return (val == LowPassFilter.Butter8 || (val == LowPassFilter.Bessel8 && LPFVal != 0f));
+            return (val == LowPassFilter.Butter8 || LPFVal != 0f);
         }
         #endregion
     }

@@ -329,6 +329,7 @@ namespace ZalviVo.StaticMeter
                 }
                 if (!Function.IsValid(RecodeChArea[0]))
                 {
+                    RecodeChArea = null;
                     throw new Exception(Properties.Resources.ErrUseCh);
                 }
             }

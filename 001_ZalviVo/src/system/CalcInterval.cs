@@ -237,9 +237,9 @@ namespace ZalviVo
                             {
                                 CalcIntervalSpan();
                             }
-                            if (m_intervalNext < now)
+                            while (m_intervalNext < now)
                             {
-                                CalcIntervalNext();
+                                CalcIntervalSpan();
                             }
                         }
                         break;

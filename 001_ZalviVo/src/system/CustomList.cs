@@ -24,11 +24,11 @@ namespace ZalviVo
 
         public object Clone()
         {
-            ListEx<T> list = new ListEx<T>();
+            ListEx<T> list = (ListEx<T>)Activator.CreateInstance(GetType());
 
-            foreach (ICloneable element in this.Cast<ICloneable>())
+            foreach (T element in this)
             {
-                list.Add((T)element.Clone());
+                list.Add(element is ICloneable cloneable ? (T)cloneable.Clone() : element);
             }
 
             return list;

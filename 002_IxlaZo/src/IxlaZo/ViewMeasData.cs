@@ -731,6 +731,7 @@ namespace IxlaZo
             // DataPoolモードにしてUndo情報を取り込むようにする
             m_undo.DataPool = true;
             int lastRow = int.MinValue;
+            List<DataRow> rowList = (List<DataRow>)bindSource.DataSource;
             List<string> columnList = new List<string>();
             foreach (DataGridViewCell dgvCell in this.dataGridView.SelectedCells)
             {
@@ -745,8 +746,8 @@ namespace IxlaZo
                 ChSub offset = MeasData.GetChInfo(Document, col) as ChSub;
                 if (offset != null)
                 {
-                    double values = (double)MeasData.Rows[lastRow][col] -
-                        (double)MeasData.Rows[lastRow - 1][col];
+                    double values = (double)rowList[lastRow][col] -
+                        (double)rowList[lastRow - 1][col];
                     if (Function.IsValid(offset.Offset))
                     {
                         offset.Offset += values;
@@ -755,7 +756,7 @@ namespace IxlaZo
                     {
                         offset.Offset = values;
                     }
-                    for (int ic = lastRow; ic < MeasData.ActiveStep; ic++)
+                    for (int ic = MeasData.Rows.IndexOf(rowList[lastRow]); ic < MeasData.ActiveStep; ic++)
                     {
                         MeasData.Rows[ic][col] = (double)MeasData.Rows[ic][col] - values;
                     }

@@ -173,7 +173,8 @@ namespace IxlaZo
                 {
                     JobBase job;
                     lock (m_listJob)
-                    {   job = m_listJob[i];
+                    {   if (i >= m_listJob.Count) break;
+                        job = m_listJob[i];
                         if (FindJob(i + 1, job.GetType()) > 0)
                         {   job.Dispose();
                             m_listJob.RemoveAt(i);
