@@ -253,6 +253,10 @@ namespace ZalviVo
                             {
                                 CalcIntervalSpan();
                             }
+                            while (m_intervalNext < now && Function.IsValid(interval.Repeat) && m_intervalRepeat < interval.Repeat)
+                            {
+                                CalcIntervalSpan();
+                            }
                             if (m_intervalRepeat > 0)
                             {
                                 if ((!Function.IsValid(interval.Repeat)) || (m_intervalRepeat >= interval.Repeat))
