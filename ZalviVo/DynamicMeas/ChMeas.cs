@@ -152,7 +152,7 @@ namespace ZalviVo.DynamicMeas
         /// <summary>
         /// 小数点以下の表示ch数
         /// </summary>
-        public bool IsSafeDecima
+        public bool IsSafeDecimal
         {
             get { return CheckDecimal(Decimal); }
         }

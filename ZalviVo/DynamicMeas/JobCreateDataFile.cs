@@ -28,10 +28,10 @@ namespace ZalviVo.DynamicMeas
         {
             try
             {
-                MeterBase stz = ((ThreadMeter)Owner).Meter;
-                if (stz.IsEnableInterface)
+                MeterBase meter = ((ThreadMeter)Owner).Meter;
+                if (meter.IsEnableInterface)
                 {
-                    stz.DoReadDadisp();
+                    meter.DoReadDadisp();
                     Owner.PostEvent(this.GetType(), EventType.Complete);
                 }
                 else

@@ -27,10 +27,10 @@ namespace ZalviVo.DynamicMeas
         {
             try
             {
-                MeterBase stz = ((ThreadMeter)Owner).Meter;
-                if (stz.IsEnableInterface && (int)stz.MeasStatus < 2)
+                MeterBase meter = ((ThreadMeter)Owner).Meter;
+                if (meter.IsEnableInterface && meter.MeasStatus < MeasStatus.Writing)
                 {
-                    stz.DoDynamicMeas();
+                    meter.DoDynamicMeas();
                     Owner.PostEvent(this.GetType(), EventType.Complete);
                 }
                 else

@@ -29,10 +29,10 @@ namespace ZalviVo.DynamicMeas
         {
             try
             {
-                MeterBase stz = ((ThreadMeter)Owner).Meter;
-                if (stz.IsEnableInterface)
+                MeterBase meter = ((ThreadMeter)Owner).Meter;
+                if (meter.IsEnableInterface)
                 {
-                    stz.DoInitBalance(SubjectChs);
+                    meter.DoInitBalance(SubjectChs);
                     Owner.PostEvent(this.GetType(), EventType.Complete);
                 }
                 else

@@ -27,10 +27,10 @@ namespace ZalviVo.DynamicMeas
         {
             try
             {
-                MeterBase stz = ((ThreadMeter)Owner).Meter;
-                if (stz.IsEnableInterface)
+                MeterBase meter = ((ThreadMeter)Owner).Meter;
+                if (meter.IsEnableInterface)
                 {
-                    stz.DoStatus();
+                    meter.DoStatus();
                     Owner.PostEvent(this.GetType(), EventType.Complete);
                 }
                 else

@@ -26,10 +26,10 @@ namespace ZalviVo.DynamicMeas
     {
       try
       {
-        MeterBase stz = ((ThreadMeter)Owner).Meter;
-        if (stz.IsEnableInterface)
+        MeterBase meter = ((ThreadMeter)Owner).Meter;
+        if (meter.IsEnableInterface)
         {
-          stz.DoToriggerMeas();
+          meter.DoToriggerMeas();
           Owner.PostEvent(this.GetType(), EventType.Complete);
         }
         else

@@ -30,10 +30,10 @@ namespace ZalviVo.DynamicMeas
         {
             try
             {
-                MeterBase stz = ((ThreadMeter)Owner).Meter;
-                if (stz.IsEnableInterface)
+                MeterBase meter = ((ThreadMeter)Owner).Meter;
+                if (meter.IsEnableInterface)
                 {
-                    stz.DoWriteDataNum(DataNum, PreNum);
+                    meter.DoWriteDataNum(DataNum, PreNum);
                     Owner.PostEvent(this.GetType(), EventType.Complete);
                 }
                 else

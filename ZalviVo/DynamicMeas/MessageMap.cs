@@ -439,7 +439,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobWriteSetting), EventType.Cancel); return; }
-            ResetSyncObject(1);
+            ResetSyncObject(JobWriteSetting.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.WriteSettingJob(); }
         }
@@ -455,7 +455,7 @@ namespace ZalviVo.DynamicMeas
 
         private void DoMonitor()
         {
-            ResetSyncObject(2);
+            ResetSyncObject(JobMonitor.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.MonitorJob(); }
         }
@@ -472,7 +472,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobInitBalance), EventType.Cancel); return; }
-            ResetSyncObject(3);
+            ResetSyncObject(JobInitBalance.SyncID);
 
             // デバイスごとの縮退平衡対象数を登録する
             List<int>[] balancer = new List<int>[Meters.Count];
@@ -503,7 +503,7 @@ namespace ZalviVo.DynamicMeas
         /// <summary>メーターの状態を表示する</summary>
         private void DoStatus()
         {
-            ResetSyncObject(4);
+            ResetSyncObject(JobStatus.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.StatusJob(); }
         }
@@ -519,7 +519,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobCreateDataFile), EventType.Cancel); return; }
-            ResetSyncObject(5);
+            ResetSyncObject(JobCreateDataFile.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.CreateDataFileJob(); }
         }
@@ -528,7 +528,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobDynamicMeas), EventType.Cancel); return; }
-            ResetSyncObject(6);
+            ResetSyncObject(JobDynamicMeas.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.DynamicMeasJob(); }
         }
@@ -537,7 +537,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobHolt), EventType.Cancel); return; }
-            ResetSyncObject(7);
+            ResetSyncObject(JobHolt.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.HoltJob(); }
         }
@@ -547,7 +547,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobWriteDataNum), EventType.Cancel); return; }
-            ResetSyncObject(8);
+            ResetSyncObject(JobWriteDataNum.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.WriteDataNumJob(data, pre); }
         }
@@ -557,7 +557,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobWriteToriggerLv), EventType.Cancel); return; }
-            ResetSyncObject(9);
+            ResetSyncObject(JobWriteToriggerLv.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.WriteToriggerLvJob(tgls); }
         }
@@ -567,7 +567,7 @@ namespace ZalviVo.DynamicMeas
         {
             if (ThreadList == null)
             { PostResponse(typeof(JobToriggerMeas), EventType.Cancel); return; }
-            ResetSyncObject(10);
+            ResetSyncObject(JobToriggerMeas.SyncID);
             foreach (ThreadMeter thread in ThreadList)
             { thread.ToriggerMeasJob(); }
         }
@@ -581,7 +581,7 @@ namespace ZalviVo.DynamicMeas
             switch (e.Job.Name)
             {
                 case "JobConnect":
-                    OnThreadEvent(e, 0);
+                    OnThreadEvent(e, JobConnect.SyncID);
                     break;
                 case "JobWriteSetting":
                     OnWriteSetting(e);
@@ -590,28 +590,28 @@ namespace ZalviVo.DynamicMeas
                     OnMonitor(e);
                     break;
                 case "JobInitBalance":
-                    OnThreadEvent(e, 3);
+                    OnThreadEvent(e, JobInitBalance.SyncID);
                     break;
                 case "JobStatus":
                     OnStatus(e);
                     break;
                 case "JobCreateDataFile":
-                    OnThreadEvent(e, 5);
+                    OnThreadEvent(e, JobCreateDataFile.SyncID);
                     break;
                 case "JobDynamicMeas":
-                    OnThreadEvent(e, 6);
+                    OnThreadEvent(e, JobDynamicMeas.SyncID);
                     break;
                 case "JobHolt":
-                    OnThreadEvent(e, 7);
+                    OnThreadEvent(e, JobHolt.SyncID);
                     break;
                 case "JobWriteDataNum":
-                    OnThreadEvent(e, 8);
+                    OnThreadEvent(e, JobWriteDataNum.SyncID);
                     break;
                 case "JobWriteToriggerLv":
-                    OnThreadEvent(e, 9);
+                    OnThreadEvent(e, JobWriteToriggerLv.SyncID);
                     break;
                 case "JobToriggerMeas":
-                    OnThreadEvent(e, 10);
+                    OnThreadEvent(e, JobToriggerMeas.SyncID);
                     break;
             }
         }
@@ -630,9 +630,9 @@ namespace ZalviVo.DynamicMeas
         /// <summary>設定書込み時</summary>
         private void OnWriteSetting(ThrEventArgs e)
         {
-            if (EventSyncer(1, e) == true)
+            if (EventSyncer(JobWriteSetting.SyncID, e) == true)
             {
-                DataRow drSync = ThreadSync.Rows[1];
+                DataRow drSync = ThreadSync.Rows[JobWriteSetting.SyncID];
                 // 優先度
                 EventType priority = e.Type == EventType.Initial ? EventType.Initial : (EventType)drSync[ColPriority];
                 PostResponse(e.Job, priority, drSync[ColErrorMsg]);
@@ -657,9 +657,9 @@ namespace ZalviVo.DynamicMeas
 
         private void OnMonitor(ThrEventArgs e)
         {
-            if (EventSyncer(2, e) == true)
+            if (EventSyncer(JobMonitor.SyncID, e) == true)
             {
-                DataRow drSync = ThreadSync.Rows[2];
+                DataRow drSync = ThreadSync.Rows[JobMonitor.SyncID];
                 // 優先度
                 EventType priority = e.Type == EventType.Initial ? EventType.Initial : (EventType)drSync[ColPriority];
                 switch (priority)
@@ -702,9 +702,9 @@ namespace ZalviVo.DynamicMeas
         /// <summary>ステータス更新時</summary>
         private void OnStatus(ThrEventArgs e)
         {
-            if (EventSyncer(4, e) == true)
+            if (EventSyncer(JobStatus.SyncID, e) == true)
             {
-                DataRow drSync = ThreadSync.Rows[4];
+                DataRow drSync = ThreadSync.Rows[JobStatus.SyncID];
                 // 優先度
                 EventType priority = e.Type == EventType.Initial ? EventType.Initial : (EventType)drSync[ColPriority];
                 switch (priority)

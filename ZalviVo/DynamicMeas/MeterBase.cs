@@ -283,7 +283,7 @@ namespace ZalviVo.DynamicMeas
                 return Properties.Resources.ErrPreDataNum;
             foreach (ChMeas ch in ChList)
             {
-                if (!ch.IsSafeDecima || !ch.IsSafeSensor || !ch.IsSafeRange || !ch.IsSafeLPFVal ||
+                if (!ch.IsSafeDecimal || !ch.IsSafeSensor || !ch.IsSafeRange || !ch.IsSafeLPFVal ||
                     !ch.IsSafeLPFType || !ch.IsSafeHPFVal)
                 {
                     return Properties.Resources.ErrChSetting;

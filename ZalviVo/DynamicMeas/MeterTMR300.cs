@@ -448,7 +448,7 @@ namespace ZalviVo.DynamicMeas
             int[] uchs = (int[])this.UseChs.Clone();
             if (!string.IsNullOrEmpty(support))
             {
-                System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+                List<int> list = new List<int>();
                 System.Reflection.PropertyInfo info = typeof(ChMeas).GetProperty(support);
                 foreach (int ch in uchs)
                     if ((bool)info.GetValue(this.ChList[ch]))

@@ -423,20 +423,20 @@ namespace ZalviVo.StaticMeter
         /// </summary>
         private void DoMajorType()
         {
-            bool exst = false;
+            bool major = false;
             bool direct = false;
             foreach (ChMain ma in MainChs)
             {
                 if (ma.Use)
                 {
-                    if (ma.MajorType == MajorMode.Major) { exst = true; }
+                    if (ma.MajorType == MajorMode.Major) { major = true; }
                     if (ma.MajorType == MajorMode.Direct) { direct = true; }
                 }
             }
 
-            if (!exst && !direct) { return; }
+            if (!major && !direct) { return; }
 
-            if (exst)
+            if (major)
             {
                 string cmd = "ME";
                 WriteReadLine(in cmd);
@@ -585,7 +585,7 @@ namespace ZalviVo.StaticMeter
                 }
                 if (!double.TryParse(response.Substring(pos + 6, 8), out arDbl[ch]))
                 {
-                    arDbl[ch] = double.MaxValue;
+                    arDbl[ch] = Function.MeasOver;
                 }
                 pos = response.IndexOf('\r', pos + 14) + 2;
             }
