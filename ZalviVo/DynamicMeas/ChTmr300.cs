@@ -106,7 +106,7 @@ namespace ZalviVo.DynamicMeas
         {
             if ((int)rawData == 32767 || (int)rawData == -32768)
             {   // 測定範囲外
-                return float.MaxValue;
+                return Function.MeasOverF;
             }
 
             return base.CalcMeasValue(rawData);

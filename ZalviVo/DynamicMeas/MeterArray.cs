@@ -38,7 +38,7 @@ namespace ZalviVo.DynamicMeas
                     num += mbase.SupportChNum;
                 }
                 foreach (ChMeas m in meter.ChList) {
-                    m.Name = string.Format(string.Format("No{0}", num + 1));
+                    m.Name = string.Format("No{0}", num + 1);
                     m.No = num;
                     num++;
                 }

@@ -17,8 +17,7 @@ namespace ZalviVo
             this.Capacity = size;
             while (this.Count < size)
             {
-                T item_t = (T)Activator.CreateInstance(typeof(T));
-                this.Add(item_t);
+                this.Add((T)Activator.CreateInstance(typeof(T)));
             }
         }
 
