@@ -13,10 +13,10 @@ namespace IxlaZo
         /// <summary>項の名前と要素の作り方 (数字の前まで)</summary>
         private static readonly Dictionary<string, CreateCalcItemHandler> Terms = new Dictionary<string, CreateCalcItemHandler>
         {
-            { "CH", (in string num) => ChItem(ColumnType.Main, num, Define.CountMainCh) },
-            { "CS", (in string num) => ChItem(ColumnType.Sub, num, Define.CountSubCh) },
-            { "CE", (in string num) => ChItem(ColumnType.Extend, num, Define.CountExtCh) },
-            { "NO", (in string num) => int.TryParse(num, out int no) && no < Define.CountDataNo ? new CalcItem { DataNo = no } : null },
+            { ChStatic.NameMain, (in string num) => ChItem(ColumnType.Main, num, Define.CountMainCh) },
+            { ChStatic.NameSub, (in string num) => ChItem(ColumnType.Sub, num, Define.CountSubCh) },
+            { ChStatic.NameExt, (in string num) => ChItem(ColumnType.Extend, num, Define.CountExtCh) },
+            { ChStatic.NameNo, (in string num) => int.TryParse(num, out int no) && no < Define.CountDataNo ? new CalcItem { DataNo = no } : null },
             { "STEP", (in string num) => num.Length == 0 ? new CalcItem { ColName = ColumnType.Step.ToString() } : null },
         };
 

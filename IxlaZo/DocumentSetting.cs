@@ -138,25 +138,25 @@ namespace IxlaZo
             for (int ch = 0; ch < Define.CountMainCh; ch++)
             {
                 MainChs[ch].Ch = ch;
-                MainChs[ch].Name = string.Format("{0}{1}", "CH", ch);
+                MainChs[ch].Name = string.Format("{0}{1}", ChStatic.NameMain, ch);
             }
             // 出力設定
             for (int ch = 0; ch < Define.CountSubCh; ch++)
             {
                 SubChs[ch].Ch = ch;
-                SubChs[ch].Name = string.Format("{0}{1}", "CS", ch);
+                SubChs[ch].Name = string.Format("{0}{1}", ChStatic.NameSub, ch);
             }
             // 拡張入力設定
             for (int ch = 0; ch < Define.CountExtCh; ch++)
             {
                 ExtChs[ch].Ch = ch;
-                ExtChs[ch].Name = string.Format("{0}{1}", "CE", ch);
+                ExtChs[ch].Name = string.Format("{0}{1}", ChStatic.NameExt, ch);
             }
             // 指示値設定
             for (int ch = 0; ch < Define.CountDataNo; ch++)
             {
                 DataNos[ch].Ch = ch;
-                DataNos[ch].Name = string.Format("{0}{1}", "NO", ch);
+                DataNos[ch].Name = string.Format("{0}{1}", ChStatic.NameNo, ch);
             }
         }
 
@@ -204,7 +204,7 @@ namespace IxlaZo
                 // 測定器設定を書き込み
                 {
                     Type type = Meter.GetType();
-                    w.Write(string.Format(type.FullName + ", " + Path.GetFileNameWithoutExtension(type.Module.ScopeName)));
+                    w.Write(type.FullName + ", " + Path.GetFileNameWithoutExtension(type.Module.ScopeName));
                 }
                 Meter.WriteStream(fs);
                 MainChs.WriteStream(fs);
@@ -236,10 +236,10 @@ namespace IxlaZo
             using (BinaryReader r = new BinaryReader(fs, Encoding.Unicode))
             {
                 // 出力時のバージョンを読み込み
-                var creVersion = new Version(r.ReadString());
-                var milVersion = new Version(r.ReadString());
+                var appVersion = new Version(r.ReadString());
+                var libraryVersion = new Version(r.ReadString());
                 /* 測定器情報を読み込み */
-                m_ident.ReadStream(fs, milVersion);
+                m_ident.ReadStream(fs, libraryVersion);
                 /* 測定器設定を読み込み */
                 var typeName = r.ReadString();
                 var type = Type.GetType(typeName);
@@ -248,21 +248,21 @@ namespace IxlaZo
                     throw new InvalidDataException(string.Format("測定器設定の型が不正です: {0}", typeName));
                 }
                 Meter = Activator.CreateInstance(type) as MeterStaticBase;
-                Meter.ReadStream(fs, milVersion);
-                MainChs.ReadStream(fs, milVersion);
-                SubChs.ReadStream(fs, milVersion);
-                ExtChs.ReadStream(fs, milVersion);
-                DataNos.ReadStream(fs, milVersion);
-                Intervals.ReadStream(fs, milVersion);
-                ColWidthMainCh.ReadStream(fs, milVersion);
-                ColWidthSubCh.ReadStream(fs, milVersion);
-                ColWidthExtCh.ReadStream(fs, milVersion);
-                ColWidthDataNo.ReadStream(fs, milVersion);
-                ColWidthInterval.ReadStream(fs, milVersion);
-                ColWidthMeasData.ReadStream(fs, milVersion);
+                Meter.ReadStream(fs, libraryVersion);
+                MainChs.ReadStream(fs, libraryVersion);
+                SubChs.ReadStream(fs, libraryVersion);
+                ExtChs.ReadStream(fs, libraryVersion);
+                DataNos.ReadStream(fs, libraryVersion);
+                Intervals.ReadStream(fs, libraryVersion);
+                ColWidthMainCh.ReadStream(fs, libraryVersion);
+                ColWidthSubCh.ReadStream(fs, libraryVersion);
+                ColWidthExtCh.ReadStream(fs, libraryVersion);
+                ColWidthDataNo.ReadStream(fs, libraryVersion);
+                ColWidthInterval.ReadStream(fs, libraryVersion);
+                ColWidthMeasData.ReadStream(fs, libraryVersion);
                 IsRowFilter = r.ReadBoolean();
                 DataRowFilter = (ToriggerType)r.ReadInt32();
-                MeasData.ReadStream(fs, creVersion);
+                MeasData.ReadStream(fs, appVersion);
             }
             FilePath = path;
         }

@@ -89,20 +89,20 @@ namespace IxlaZo
                     new Point(screen.Right - checkSize.Width, screen.Bottom - checkSize.Height)
                 };
 
-                bool isOut = false;
+                bool isOnScreen = false;
 
-                for (int index = 0; index < Screen.AllScreens.Length && !isOut; index++)
+                for (int index = 0; index < Screen.AllScreens.Length && !isOnScreen; index++)
                 {
-                    for (int count = 0; count < points.Length && !isOut; count++)
+                    for (int count = 0; count < points.Length && !isOnScreen; count++)
                     {
                         if (Screen.AllScreens[index].WorkingArea.Contains(points[count]))
                         {
-                            isOut = true;
+                            isOnScreen = true;
                         }
                     }
                 }
 
-                if (isOut)
+                if (isOnScreen)
                 {
                     this.Location = Properties.Settings.Default.FormMainLocation;
                     this.Size = Properties.Settings.Default.FormMainSize;
@@ -757,12 +757,12 @@ namespace IxlaZo
         /// </summary>
         private void PanelMeas_ShowChanged(object sender, EventArgs e)
         {
-            bool isShow = this.m_panelMeas.IsHidden;
+            bool isHidden = this.m_panelMeas.IsHidden;
             DocumentSetting doc = this.m_panelMeas.Document;
 
             foreach (Form form in this.m_listSheet)
             {
-                ((IDocument)form).OnShowMeasurePanel(!isShow, doc);
+                ((IDocument)form).OnShowMeasurePanel(!isHidden, doc);
             }
         }
 

@@ -3,23 +3,25 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using ZalviVo;
+using ZalviVo.StaticMeter;
 
 namespace IxlaZo
 {
     public class PanelMeas : WeifenLuo.WinFormsUI.Docking.DockContent
     {
-        public ZalviVo.StaticMeter.MeterStaticBase Meter;
+        public MeterStaticBase Meter;
         private ThreadMeter m_threadMeter;
         private DocumentSetting m_doc;
         private CalcFunction m_calcFunc;
         private DataRow m_dataMonitor;
         private DateTime m_dtConnect;
         private bool m_doSwitch;
-        private ZalviVo.StaticMeter.ToriggerType m_useTorigger;
-        private ZalviVo.CalcInterval m_calcInterval;
+        private ToriggerType m_useTorigger;
+        private CalcInterval m_calcInterval;
         private DlgInitMeasure m_dlgInitMeasure;
         private List<MonitorItem> m_listUseLimit;
-        private ZalviVo.SoundAlarm m_sound;
+        private SoundAlarm m_sound;
 
         private const string ColName = "Name";
         private const string ColData = "Value";
@@ -76,15 +78,15 @@ namespace IxlaZo
             Meter = null;
             m_threadMeter = new ThreadMeter(this);
             m_threadMeter.ThreadEvent += new ThrEventHandle(ThreadMeter_ThreadEvent);
-            m_calcInterval = new ZalviVo.CalcInterval();
+            m_calcInterval = new CalcInterval();
             m_calcInterval.StartAfter += new EventHandler(CalcInterval_StartAfter);
             m_calcInterval.StopAfter += new EventHandler(CalcInterval_StopAfter);
             m_calcInterval.Error += new EventHandler(CalcInterval_Error);
             m_doc = null;
             m_calcFunc = null;
 
-            m_sound = new ZalviVo.SoundAlarm();
-            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.WavFile : ZalviVo.SoundType.Beep;
+            m_sound = new SoundAlarm();
+            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? SoundType.WavFile : SoundType.Beep;
             m_sound.SoundFile(Properties.Settings.Default.alarmWaveFile);
 
             typeof(DataGridView)
@@ -119,19 +121,19 @@ namespace IxlaZo
 
         public void Show(WeifenLuo.WinFormsUI.Docking.DockPanel panel, DocumentSetting doc)
         {
-            ZalviVo.StaticMeter.MeterStaticBase meter = null;
+            MeterStaticBase meter = null;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                if (doc.UseMeter == ZalviVo.StaticMeter.MeterType.Static)
+                if (doc.UseMeter == MeterType.Static)
                 {
                     DateTime startTime = DateTime.Now;
-                    Type[] types = new[] { typeof(ZalviVo.StaticMeter.MeterTds530), typeof(ZalviVo.StaticMeter.MeterTds540) };
+                    Type[] types = new[] { typeof(MeterTds530), typeof(MeterTds540) };
                     for (int i = 0; i < types.Length; i++)
                     {
                         try
                         {
-                            meter = (Activator.CreateInstance(types[i]) as ZalviVo.StaticMeter.MeterStaticBase);
+                            meter = (Activator.CreateInstance(types[i]) as MeterStaticBase);
                             meter.CloneInterfaceParam(doc.Meter);
                             meter.DoConnect();
                             break;
@@ -175,7 +177,7 @@ namespace IxlaZo
             m_listUseLimit = CreateUseLimitList();
             m_dtConnect = DateTime.MinValue;
             m_doSwitch = false;
-            m_useTorigger = ZalviVo.StaticMeter.ToriggerType.Nothing;
+            m_useTorigger = ToriggerType.Nothing;
             timerMain.Enabled = true;
             butSettingSheet.Text = System.IO.Path.GetFileNameWithoutExtension(doc.FilePath);
             labClock.Text = DateTime.Now.ToString("hh\\:mm\\:ss");
@@ -183,13 +185,13 @@ namespace IxlaZo
             ShowChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        private ZalviVo.StaticMeter.MeterSwitch CreateMeterSwitch(string name)
+        private MeterSwitch CreateMeterSwitch(string name)
         {
             if (name != "TDS-540" && Properties.Settings.Default.swFileType > 1)
             {
                 Properties.Settings.Default.swFileType = 1;
             }
-            return new ZalviVo.StaticMeter.MeterSwitch()
+            return new MeterSwitch()
             {
                 PowerFreq = Properties.Settings.Default.swPowerFreq,
                 Comet = Properties.Settings.Default.swComet,
@@ -210,7 +212,7 @@ namespace IxlaZo
                 List<int> num = Properties.Settings.Default.listMonitorUniqueNum;
                 for (int i = 0; i < num.Count; i++)
                 {
-                    ZalviVo.StaticMeter.ChStatic chInfo = m_doc.GetChInfo(num[i]);
+                    ChStatic chInfo = m_doc.GetChInfo(num[i]);
                     if (chInfo != null && chInfo.Use)
                     {
                         MonitorItem item = new MonitorItem();
@@ -228,16 +230,16 @@ namespace IxlaZo
         private List<MonitorItem> CreateUseLimitList()
         {
             List<MonitorItem> list = new List<MonitorItem>();
-            List<ZalviVo.StaticMeter.ChStatic> listAll = new List<ZalviVo.StaticMeter.ChStatic>();
+            List<ChStatic> listAll = new List<ChStatic>();
             listAll.AddRange(m_doc.MainChs);
             listAll.AddRange(m_doc.SubChs);
             listAll.AddRange(m_doc.ExtChs);
             listAll.AddRange(m_doc.DataNos);
-            foreach (ZalviVo.StaticMeter.ChStatic chInfo in listAll)
+            foreach (ChStatic chInfo in listAll)
             {
                 if (chInfo.Use)
                 {
-                    if (ZalviVo.Function.IsValid(chInfo.LimitLow) || ZalviVo.Function.IsValid(chInfo.LimitUp))
+                    if (Function.IsValid(chInfo.LimitLow) || Function.IsValid(chInfo.LimitUp))
                     {
                         MonitorItem item = new MonitorItem();
                         item.chInfo = chInfo;
@@ -273,7 +275,7 @@ namespace IxlaZo
                 }
                 else
                 {
-                    if (ZalviVo.Function.IsValid(item.chInfo.Point))
+                    if (Function.IsValid(item.chInfo.Point))
                     {
                         item.Value = ((double)value).ToString("F" + item.chInfo.Point);
                     }
@@ -281,8 +283,8 @@ namespace IxlaZo
                     {
                         item.Value = ((double)value).ToString("G");
                     }
-                    if ((ZalviVo.Function.IsValid(item.chInfo.LimitUp) && (double)value > item.chInfo.LimitUp) ||
-                        (ZalviVo.Function.IsValid(item.chInfo.LimitLow) && (double)value < item.chInfo.LimitLow))
+                    if ((Function.IsValid(item.chInfo.LimitUp) && (double)value > item.chInfo.LimitUp) ||
+                        (Function.IsValid(item.chInfo.LimitLow) && (double)value < item.chInfo.LimitLow))
                     {
                         item.alarm = true;
                         alarm = true;
@@ -294,18 +296,18 @@ namespace IxlaZo
         /// <summary>
         /// メジャリングの計算
         /// </summary>
-        private void CalcMeasureValue(DataRow dataRow, ZalviVo.StaticMeter.MeasureValue value)
+        private void CalcMeasureValue(DataRow dataRow, MeasureValue value)
         {
             dataRow["Time"] = value.Time;
             dataRow["Torigger"] = value.Torigger;
-            foreach (ZalviVo.StaticMeter.ChMain chInfo in m_doc.MainChs)
+            foreach (ChMain chInfo in m_doc.MainChs)
             {
                 if (chInfo.Use)
                 {
                     string name = MeasDataTable.GetColName("Main", chInfo.Ch);
-                    if (ZalviVo.Function.IsValid(value.MainChArray[chInfo.Ch]))
+                    if (Function.IsValid(value.MainChArray[chInfo.Ch]))
                     {
-                        if (ZalviVo.Function.IsValid(chInfo.Offset))
+                        if (Function.IsValid(chInfo.Offset))
                         {
                             dataRow[name] = value.MainChArray[chInfo.Ch] * chInfo.Coeff - chInfo.Offset;
                         }
@@ -320,14 +322,14 @@ namespace IxlaZo
                     }
                 }
             }
-            foreach (ZalviVo.StaticMeter.ChSub chInfo in m_doc.SubChs)
+            foreach (ChSub chInfo in m_doc.SubChs)
             {
                 if (chInfo.Use)
                 {
                     string name = MeasDataTable.GetColName("Sub", chInfo.Ch);
-                    if (ZalviVo.Function.IsValid(value.SubChArray[chInfo.Ch]))
+                    if (Function.IsValid(value.SubChArray[chInfo.Ch]))
                     {
-                        if (ZalviVo.Function.IsValid(chInfo.Offset))
+                        if (Function.IsValid(chInfo.Offset))
                         {
                             dataRow[name] = value.SubChArray[chInfo.Ch] * chInfo.Coeff - chInfo.Offset;
                         }
@@ -342,12 +344,12 @@ namespace IxlaZo
                     }
                 }
             }
-            foreach (ZalviVo.StaticMeter.ChStatic chInfo in m_doc.ExtChs)
+            foreach (ChStatic chInfo in m_doc.ExtChs)
             {
                 if (chInfo.Use)
                 {
                     string name = MeasDataTable.GetColName("Extend", chInfo.Ch);
-                    if (ZalviVo.Function.IsValid(value.ExtChArray[chInfo.Ch]))
+                    if (Function.IsValid(value.ExtChArray[chInfo.Ch]))
                     {
                         dataRow[name] = value.ExtChArray[chInfo.Ch];
                     }
@@ -379,7 +381,7 @@ namespace IxlaZo
                 List<int> listExts = new List<int>();
                 for (int i = 0; i < listNum.Count; i++)
                 {
-                    ZalviVo.StaticMeter.ChStatic chInfo = m_doc.GetChInfo(listNum[i]);
+                    ChStatic chInfo = m_doc.GetChInfo(listNum[i]);
                     if (chInfo != null && chInfo.Use)
                     {
                         ClassifyCh(listMains, listSubs, listExts, chInfo);
@@ -389,11 +391,11 @@ namespace IxlaZo
                 {
                     ClassifyCh(listMains, listSubs, listExts, item.chInfo);
                 }
-                ZalviVo.Function.DellDuplicate(listMains);
+                Function.DellDuplicate(listMains);
                 listMains.Sort();
-                ZalviVo.Function.DellDuplicate(listSubs);
+                Function.DellDuplicate(listSubs);
                 listSubs.Sort();
-                ZalviVo.Function.DellDuplicate(listExts);
+                Function.DellDuplicate(listExts);
                 listExts.Sort();
                 m_threadMeter.MonitorJob(listMains.ToArray(), listSubs.ToArray(), listExts.ToArray());
             }
@@ -404,21 +406,21 @@ namespace IxlaZo
         /// <summary>
         /// 測定ch情報からマルチ測定ジョブの要求ch配列を作成
         /// </summary>
-        private void ClassifyCh(List<int> mains, List<int> subs, List<int> extends, ZalviVo.StaticMeter.ChStatic chInfo)
+        private void ClassifyCh(List<int> mains, List<int> subs, List<int> extends, ChStatic chInfo)
         {
-            if (chInfo.GetType() == typeof(ZalviVo.StaticMeter.ChMain))
+            if (chInfo.GetType() == typeof(ChMain))
             {
                 mains.Add(chInfo.Ch);
             }
-            else if (chInfo.GetType() == typeof(ZalviVo.StaticMeter.ChSub))
+            else if (chInfo.GetType() == typeof(ChSub))
             {
                 subs.Add(chInfo.Ch);
             }
-            else if (chInfo.GetType() == typeof(ZalviVo.StaticMeter.ChStatic))
+            else if (chInfo.GetType() == typeof(ChStatic))
             {
                 extends.Add(chInfo.Ch);
             }
-            else if (chInfo.GetType() == typeof(ZalviVo.StaticMeter.ChDataNo))
+            else if (chInfo.GetType() == typeof(ChDataNo))
             {   //データ番号の参照先をすべて計算
                 int[] array_m, array_s, array_e;
                 bool result = m_calcFunc.GetDeepRefChs(chInfo.Ch, out array_m, out array_s, out array_e);
@@ -461,7 +463,7 @@ namespace IxlaZo
 
         private void UpdateClockLabel()
         {
-            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Interval))
+            if (m_useTorigger.HasFlag(ToriggerType.Interval))
             {
                 labClock.Text = string.Format("{0:hh\\:mm\\:ss} ({1:hh\\:mm\\:ss})", DateTime.Now, m_calcInterval.NextDateTime);
             }
@@ -473,12 +475,12 @@ namespace IxlaZo
 
         private void UpdateAutoMeasureLable()
         {
-            string intervalText = m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Interval) ? "IV : ON" : "IV : OFF";
+            string intervalText = m_useTorigger.HasFlag(ToriggerType.Interval) ? "IV : ON" : "IV : OFF";
             if (labInterval.Text != intervalText)
             {
                 labInterval.Text = intervalText;
             }
-            string alarmText = m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm) ? "AR : ON" : "AR : OFF";
+            string alarmText = m_useTorigger.HasFlag(ToriggerType.Alarm) ? "AR : ON" : "AR : OFF";
             if (labAlarm.Text != alarmText)
             {
                 labAlarm.Text = alarmText;
@@ -525,7 +527,7 @@ namespace IxlaZo
         {
             DateTime dtNow = DateTime.Now;
             bool alarm = false;
-            ZalviVo.StaticMeter.ToriggerType newTorigger;
+            ToriggerType newTorigger;
             if (m_threadMeter.IsMonitorUpdate((DateTime)m_dataMonitor["Time"]))
             {
                 var value = m_threadMeter.GetMonitorValue();
@@ -563,21 +565,21 @@ namespace IxlaZo
             }
 
             //newTorigger：レイヤー接続するトリガ
-            newTorigger = ZalviVo.StaticMeter.ToriggerType.Nothing;
-            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Manual))
+            newTorigger = ToriggerType.Nothing;
+            if (m_useTorigger.HasFlag(ToriggerType.Manual))
             {
-                newTorigger |= ZalviVo.StaticMeter.ToriggerType.Manual;
-                m_useTorigger &= ~ZalviVo.StaticMeter.ToriggerType.Manual;
+                newTorigger |= ToriggerType.Manual;
+                m_useTorigger &= ~ToriggerType.Manual;
             }
-            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Interval))
+            if (m_useTorigger.HasFlag(ToriggerType.Interval))
             {   //インターバルでの自動測定
                 newTorigger |= m_calcInterval.CheckToNext()
-                    ? ZalviVo.StaticMeter.ToriggerType.Interval : ZalviVo.StaticMeter.ToriggerType.Nothing;
+                    ? ToriggerType.Interval : ToriggerType.Nothing;
             }
-            if (m_useTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm))
+            if (m_useTorigger.HasFlag(ToriggerType.Alarm))
             {   //アラームでの自動測定
                 newTorigger |= alarm
-                    ? ZalviVo.StaticMeter.ToriggerType.Alarm : ZalviVo.StaticMeter.ToriggerType.Nothing;
+                    ? ToriggerType.Alarm : ToriggerType.Nothing;
             }
             if (Meter.IsEnableInterface)
             {
@@ -587,7 +589,7 @@ namespace IxlaZo
                     m_doSwitch = false;
                     m_threadMeter.SwitchJob(CreateMeterSwitch(Meter.Name));
                 }
-                if(newTorigger != ZalviVo.StaticMeter.ToriggerType.Nothing)
+                if(newTorigger != ToriggerType.Nothing)
                 {
                     m_threadMeter.MeasureJob(newTorigger);
                 }
@@ -609,12 +611,12 @@ namespace IxlaZo
 
         private void CalcInterval_StartAfter(object sender, EventArgs e)
         {   //トリガON
-            m_useTorigger |= ZalviVo.StaticMeter.ToriggerType.Interval;
+            m_useTorigger |= ToriggerType.Interval;
         }
 
         private void CalcInterval_StopAfter(object sender, EventArgs e)
         {   //トリガOFF
-            m_useTorigger &= ~ZalviVo.StaticMeter.ToriggerType.Interval;
+            m_useTorigger &= ~ToriggerType.Interval;
         }
 
         private void CalcInterval_Error(object sender, EventArgs e)
@@ -630,7 +632,7 @@ namespace IxlaZo
         {
             if (m_threadMeter.IsMeasureDoing || !Meter.IsEnableInterface) return; //測定中
 
-            m_useTorigger |= ZalviVo.StaticMeter.ToriggerType.Manual;
+            m_useTorigger |= ToriggerType.Manual;
         }
 
         private void butMonitor_Click(object sender, EventArgs e)
@@ -662,9 +664,9 @@ namespace IxlaZo
             if (dlg.ShowDialog() != DialogResult.OK) return;
 
             //オートメジャーが変更なら
-            if ((m_useTorigger & ZalviVo.StaticMeter.ToriggerType.Interval) != (dlg.UseTorigger & ZalviVo.StaticMeter.ToriggerType.Interval))
+            if ((m_useTorigger & ToriggerType.Interval) != (dlg.UseTorigger & ToriggerType.Interval))
             {   //IV変更
-                if (dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Interval))
+                if (dlg.UseTorigger.HasFlag(ToriggerType.Interval))
                 {   //IV開始
                     m_calcInterval.Start(m_doc.Intervals.ToArray());
                 }
@@ -673,20 +675,20 @@ namespace IxlaZo
                     m_calcInterval.Stop();
                 }
             }
-            if (dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm))
+            if (dlg.UseTorigger.HasFlag(ToriggerType.Alarm))
             {   //アラーム選択
-                m_useTorigger |= ZalviVo.StaticMeter.ToriggerType.Alarm;
+                m_useTorigger |= ToriggerType.Alarm;
             }
             else
             {
-                m_useTorigger &= ~ZalviVo.StaticMeter.ToriggerType.Alarm;
+                m_useTorigger &= ~ToriggerType.Alarm;
             }
             if (Properties.Settings.Default.autoMonitor)
             {   //START,RETURN,MONITOR or STOPは常にモニター監視
                 if (butMonitor.BackColor != System.Drawing.SystemColors.Highlight)
                 {   //モニターが監視をしていなかったら
-                    if (dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Alarm) || //アラーム被選択 or
-                        dlg.UseTorigger.HasFlag(ZalviVo.StaticMeter.ToriggerType.Freerun)) //モニタートリガ被選択
+                    if (dlg.UseTorigger.HasFlag(ToriggerType.Alarm) || //アラーム被選択 or
+                        dlg.UseTorigger.HasFlag(ToriggerType.Freerun)) //モニタートリガ被選択
                         butMonitor_Click(butMonitor, EventArgs.Empty);
                 }
             }
@@ -745,7 +747,7 @@ namespace IxlaZo
         {
             DlgAlarmSetting dlg = new DlgAlarmSetting();
             if (dlg.ShowDialog() != DialogResult.OK) return;
-            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? ZalviVo.SoundType.WavFile : ZalviVo.SoundType.Beep;
+            m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? SoundType.WavFile : SoundType.Beep;
             m_sound.SoundFile(Properties.Settings.Default.alarmWaveFile);
             if (!this.IsHidden)
             {

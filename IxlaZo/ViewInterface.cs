@@ -115,7 +115,7 @@ namespace IxlaZo
 
             // *** インターフェース ***
             cmbInterface.SelectedItem = Document.Meter.IFType.GetStringValue();
-            RayoutIFParam();
+            LayoutIFParam();
 
             // *** 接続デバイス ***
             // IPアドレス
@@ -139,7 +139,7 @@ namespace IxlaZo
         /// <summary>
         /// 接続デバイスパラメータの画面配置
         /// </summary>
-        private void RayoutIFParam()
+        private void LayoutIFParam()
         {
             // 全パネルを非表示にする
 
@@ -230,7 +230,7 @@ namespace IxlaZo
             Document.ModifyEnd();
 
             // *** 画面の再配置 ***
-            RayoutIFParam();
+            LayoutIFParam();
         }
 
         /// <summary>
