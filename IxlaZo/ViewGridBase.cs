@@ -16,8 +16,8 @@ namespace IxlaZo
 		protected MdiSheetSetting ParentSheet;
 		protected DocumentSetting Document { get { return ParentSheet.Document; } }
 
-		protected ZalviVo.UndoWork m_undo;
-		protected ZalviVo.UndoWork m_redo;
+		protected UndoWork m_undo;
+		protected UndoWork m_redo;
 
 		public ViewGridBase()
 		{
@@ -42,8 +42,8 @@ namespace IxlaZo
 			dataGridView.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.False;
 
 			ParentSheet = parent;
-			m_undo = new ZalviVo.UndoWork();
-			m_redo = new ZalviVo.UndoWork();
+			m_undo = new UndoWork();
+			m_redo = new UndoWork();
 		}
 
 		protected virtual void OnDisposed(object sender, EventArgs e)

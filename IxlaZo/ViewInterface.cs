@@ -74,7 +74,7 @@ namespace IxlaZo
             // *** シリアルポート ***
             for (int loop = 1; loop <= 8; loop++)
             {
-                cmbRsPort.Items.Add(string.Format($"COM{loop}"));
+                cmbRsPort.Items.Add($"COM{loop}");
             }
 
             // *** ボーレート ***
@@ -294,7 +294,7 @@ namespace IxlaZo
         /// <param name="e">イベント発生引数</param>
         private void cmbRsPort_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            string port = string.Format($"COM{cmbRsPort.SelectedIndex + 1}");
+            string port = $"COM{cmbRsPort.SelectedIndex + 1}";
 
             // 設定値に変更があるか
             if (port == Document.Meter.IFParam.RsPortName) return;

@@ -232,9 +232,9 @@ namespace IxlaZo
         /// <returns></returns>
         private bool GetStepVisible(int step)
         {
-            object indexT = this.MeasData.Rows[step]["Torigger"];
+            object trigger = this.MeasData.Rows[step]["Torigger"];
             return !this.Document.IsRowFilter ||
-                (indexT != DBNull.Value && (this.Document.DataRowFilter & (ToriggerType)indexT) != default);
+                (trigger != DBNull.Value && (this.Document.DataRowFilter & (ToriggerType)trigger) != default);
         }
         /// <summary>
         /// 現在のセル位置を取得する
@@ -395,8 +395,8 @@ namespace IxlaZo
         {
             if (Document.IsRowFilter && e.Column.ColumnName == "Torigger")
             {
-                int bef = ((object)e.Row[e.Column] != DBNull.Value ? (int)e.Row[e.Column] : default);
-                int now = ((object)e.ProposedValue != DBNull.Value ? (int)e.ProposedValue : default);
+                int bef = (e.Row[e.Column] != DBNull.Value ? (int)e.Row[e.Column] : default);
+                int now = (e.ProposedValue != DBNull.Value ? (int)e.ProposedValue : default);
                 List<DataRow> rowList = (List<DataRow>)bindSource.DataSource;
                 if ((((int)Document.DataRowFilter & bef) == default) &&
                     ((int)Document.DataRowFilter & now) != default)
@@ -587,10 +587,10 @@ namespace IxlaZo
             {
                 return;
             }
-            DataRow rDr = rowList[e.RowIndex];
+            DataRow dataRow = rowList[e.RowIndex];
             string name = dataGridView.Columns[e.ColumnIndex].Name;
             // 実データを返す
-            e.Value = rDr[name];
+            e.Value = dataRow[name];
         }
         /// <summary>
         /// データ反映ハンドラ(仮装モード)
@@ -604,19 +604,19 @@ namespace IxlaZo
                 return;
             }
             List<DataRow> rowList = (List<DataRow>)bindSource.DataSource;
-            DataRow rDr = rowList[e.RowIndex];
+            DataRow dataRow = rowList[e.RowIndex];
             string name = dataGridView.Columns[e.ColumnIndex].Name;
             if ((e.Value == null) || (e.Value == DBNull.Value))
             {
                 e.Value = CreateNullData(name);
             }
             // 実データに値を戻す
-            if (rDr[name] == e.Value)
+            if (dataRow[name] == e.Value)
             {
                 return;
             }
             m_undo.DataLock = false;
-            rDr[name] = e.Value;
+            dataRow[name] = e.Value;
             m_undo.DataLock = true;
         }
         /// <summary>
@@ -743,22 +743,22 @@ namespace IxlaZo
             }
             foreach (string col in columnList)
             {
-                ChSub offset = MeasData.GetChInfo(Document, col) as ChSub;
-                if (offset != null)
+                ChSub chSub = MeasData.GetChInfo(Document, col) as ChSub;
+                if (chSub != null)
                 {
-                    double values = (double)rowList[lastRow][col] -
+                    double difference = (double)rowList[lastRow][col] -
                         (double)rowList[lastRow - 1][col];
-                    if (Function.IsValid(offset.Offset))
+                    if (Function.IsValid(chSub.Offset))
                     {
-                        offset.Offset += values;
+                        chSub.Offset += difference;
                     }
                     else
                     {
-                        offset.Offset = values;
+                        chSub.Offset = difference;
                     }
                     for (int ic = MeasData.Rows.IndexOf(rowList[lastRow]); ic < MeasData.ActiveStep; ic++)
                     {
-                        MeasData.Rows[ic][col] = (double)MeasData.Rows[ic][col] - values;
+                        MeasData.Rows[ic][col] = (double)MeasData.Rows[ic][col] - difference;
                     }
                 }
             }
@@ -806,14 +806,14 @@ namespace IxlaZo
             foreach (var item in m_undo.GetUndo())
             {
                 // UnDoアイテム展開
-                int aux, main;
-                main = Function.GetUpperInt((long)item.Tag);
-                aux = Function.GetLowerInt((long)item.Tag);
-                object value = CreateValue(this.dataGridView.Columns[main].Name, (string)item.Data);
+                int step, column;
+                column = Function.GetUpperInt((long)item.Tag);
+                step = Function.GetLowerInt((long)item.Tag);
+                object value = CreateValue(this.dataGridView.Columns[column].Name, (string)item.Data);
                 // RedoにUndo前の値を入れる
-                this.PutRedo(main, aux, MeasData.Rows[aux - 1][main]);
+                this.PutRedo(column, step, MeasData.Rows[step - 1][column]);
                 // Undoデータをセットする
-                MeasData.Rows[aux - 1][main] = (value == null) ? DBNull.Value : value;
+                MeasData.Rows[step - 1][column] = (value == null) ? DBNull.Value : value;
             }
             // 表示更新
             this.dataGridView.Invalidate();
@@ -829,12 +829,12 @@ namespace IxlaZo
             foreach (var item in m_redo.GetUndo())
             {
                 // RedoアイテムをUndoに載せるため展開
-                int aux, main;
-                main = Function.GetUpperInt((long)item.Tag);
-                aux = Function.GetLowerInt((long)item.Tag);
-                object value = CreateValue(this.dataGridView.Columns[main].Name, (string)item.Data);
+                int step, column;
+                column = Function.GetUpperInt((long)item.Tag);
+                step = Function.GetLowerInt((long)item.Tag);
+                object value = CreateValue(this.dataGridView.Columns[column].Name, (string)item.Data);
                 // Redoデータをセットする
-                MeasData.Rows[aux - 1][main] = (value == null) ? DBNull.Value : value;
+                MeasData.Rows[step - 1][column] = (value == null) ? DBNull.Value : value;
             }
             this.dataGridView.Invalidate();
             m_redo.DataLock = false;
