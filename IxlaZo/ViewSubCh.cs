@@ -119,11 +119,11 @@ namespace IxlaZo
 			// 編集データを受け渡す
 			if (Define.CountSubCh <= e.RowIndex)
 				return;
-			var chNo = ChInfo(e.RowIndex) as ZalviVo.StaticMeter.ChSub;
+			var chSub = ChInfo(e.RowIndex) as ZalviVo.StaticMeter.ChSub;
 			switch (this.dataGridView.Columns[e.ColumnIndex].Name)
 			{
-				case ColCoeff:      e.Value = chNo.Coeff; break;
-				case ColOffset:     e.Value = chNo.Offset; break;
+				case ColCoeff:      e.Value = chSub.Coeff; break;
+				case ColOffset:     e.Value = chSub.Offset; break;
 				default: base.dataGridView_CellValueNeeded(sender, e);  break;	// 基本クラスの動作
 			}
 		}	// dataGridView_CellValueNeeded
@@ -131,24 +131,24 @@ namespace IxlaZo
 		protected override void dataGridView_CellValuePushed(
 			object sender, DataGridViewCellValueEventArgs e)
 		{
-			var chNo = ChInfo(e.RowIndex) as ZalviVo.StaticMeter.ChSub;
+			var chSub = ChInfo(e.RowIndex) as ZalviVo.StaticMeter.ChSub;
 			if ((e.Value == null) || (e.Value == System.DBNull.Value))
 				e.Value = CreateNullData(this.dataGridView.Columns[e.ColumnIndex].Name);
 			switch (this.dataGridView.Columns[e.ColumnIndex].Name)
 			{
 				case ColCoeff:
-					if (e.Value is double os && os != chNo.Coeff)
+					if (e.Value is double coeff && coeff != chSub.Coeff)
 					{
-						PutUndo(e.ColumnIndex, e.RowIndex, chNo.Coeff);
-						chNo.Coeff = os;
+						PutUndo(e.ColumnIndex, e.RowIndex, chSub.Coeff);
+						chSub.Coeff = coeff;
 						Document.ModifyEnd();
 					}	// if
 					break;
 				case ColOffset:
-					if (e.Value is double val && val != chNo.Offset)
+					if (e.Value is double val && val != chSub.Offset)
 					{
-						PutUndo(e.ColumnIndex, e.RowIndex, chNo.Offset);
-						chNo.Offset = val;
+						PutUndo(e.ColumnIndex, e.RowIndex, chSub.Offset);
+						chSub.Offset = val;
 						Document.ModifyEnd();
 					}	// if
 					break;
