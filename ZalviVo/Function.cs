@@ -528,7 +528,7 @@ namespace ZalviVo
                     return obj;
                 }
             }
-            throw new Exception(string.Format("Error : " + MethodBase.GetCurrentMethod().Name + " " + text));
+            throw new Exception("Error : " + MethodBase.GetCurrentMethod().Name + " " + text);
         }
 
         // Read
