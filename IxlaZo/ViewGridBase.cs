@@ -386,8 +386,8 @@ namespace IxlaZo
 
 		protected void ClearUndoRedo()
 		{
-			bool lock_flag0 = m_undo.DataLock;
-			bool lock_flag1 = m_redo.DataLock;
+			bool undoLocked = m_undo.DataLock;
+			bool redoLocked = m_redo.DataLock;
 
 			m_undo.DataLock = false;
 			m_redo.DataLock = false;
@@ -395,8 +395,8 @@ namespace IxlaZo
 			m_undo.Clear();
 			m_redo.Clear();
 
-			m_undo.DataLock = lock_flag0;
-			m_redo.DataLock = lock_flag1;
+			m_undo.DataLock = undoLocked;
+			m_redo.DataLock = redoLocked;
 		}
 
 		private void ViewGridBase_Load(object sender, EventArgs e)

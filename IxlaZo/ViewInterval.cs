@@ -43,48 +43,48 @@ namespace IxlaZo
 			// このViewは画面全体を使って作業できるようにする
 			this.dataGridView.Dock = DockStyle.Fill;
 			// ステップ列
-			var col1 = new DataGridViewTextBoxColumn();
-			col1.Name = ColStep;
-			col1.HeaderText = Properties.Resources.StrStep;
-			col1.ReadOnly = true;
-			col1.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
-			col1.DefaultCellStyle.BackColor = SystemColors.Control;
-			this.dataGridView.Columns.Add(col1);
+			var colStep = new DataGridViewTextBoxColumn();
+			colStep.Name = ColStep;
+			colStep.HeaderText = Properties.Resources.StrStep;
+			colStep.ReadOnly = true;
+			colStep.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
+			colStep.DefaultCellStyle.BackColor = SystemColors.Control;
+			this.dataGridView.Columns.Add(colStep);
 			// 新規日付
-			var col2 = new DataGridViewTextBoxColumn();
-			col2.Name = ColDate;
-			col2.HeaderText = Properties.Resources.StrStartDate;
-			col2.ValueType = typeof(DateTime);
-			col2.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-			this.dataGridView.Columns.Add(col2);
+			var colDate = new DataGridViewTextBoxColumn();
+			colDate.Name = ColDate;
+			colDate.HeaderText = Properties.Resources.StrStartDate;
+			colDate.ValueType = typeof(DateTime);
+			colDate.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+			this.dataGridView.Columns.Add(colDate);
 			// 新規時刻
-			var col3 = new DataGridViewTextBoxColumn();
-			col3.Name = ColTime;
-			col3.HeaderText = Properties.Resources.StrStartTime;
-			col3.ValueType = typeof(DateTime);
-			col3.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-			this.dataGridView.Columns.Add(col3);
+			var colTime = new DataGridViewTextBoxColumn();
+			colTime.Name = ColTime;
+			colTime.HeaderText = Properties.Resources.StrStartTime;
+			colTime.ValueType = typeof(DateTime);
+			colTime.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+			this.dataGridView.Columns.Add(colTime);
 			// ショット間隔
-			var col4 = new DataGridViewTextBoxColumn();
-			col4.Name = ColSpan;
-			col4.HeaderText = Properties.Resources.StrSpan;
-			col4.ValueType = typeof(TimeSpan);
-			col4.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-			this.dataGridView.Columns.Add(col4);
+			var colSpan = new DataGridViewTextBoxColumn();
+			colSpan.Name = ColSpan;
+			colSpan.HeaderText = Properties.Resources.StrSpan;
+			colSpan.ValueType = typeof(TimeSpan);
+			colSpan.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+			this.dataGridView.Columns.Add(colSpan);
 			// サイクル制御
-			var col5 = new DataGridViewTextBoxColumn();
-			col5.Name = ColControl;
-			col5.HeaderText = Properties.Resources.StrControl;
-			col5.ValueType = typeof(IntervalType);
-			col5.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-			this.dataGridView.Columns.Add(col5);
+			var colControl = new DataGridViewTextBoxColumn();
+			colControl.Name = ColControl;
+			colControl.HeaderText = Properties.Resources.StrControl;
+			colControl.ValueType = typeof(IntervalType);
+			colControl.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+			this.dataGridView.Columns.Add(colControl);
 			// 繰り返し回数
-			var col6 = new DataGridViewTextBoxColumn();
-			col6.Name = ColRepeat;
-			col6.HeaderText = Properties.Resources.StrRepeat;
-			col6.ValueType = typeof(int);
-			col6.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
-			this.dataGridView.Columns.Add(col6);
+			var colRepeat = new DataGridViewTextBoxColumn();
+			colRepeat.Name = ColRepeat;
+			colRepeat.HeaderText = Properties.Resources.StrRepeat;
+			colRepeat.ValueType = typeof(int);
+			colRepeat.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
+			this.dataGridView.Columns.Add(colRepeat);
 			// 表示バインド
 			this.dataGridView.DataSource = Document.Intervals;
 			this.dataGridView.RowHeadersWidth /= 2;

@@ -34,20 +34,20 @@ namespace IxlaZo
 			int i;
 			// Coeff
 			i = this.dataGridView.Columns[ColName].Index + 1;
-			var cnl1 = new DataGridViewTextBoxColumn();
-			cnl1.Name = ColCoeff;
-			cnl1.HeaderText = Properties.Resources.StrCoeff;
-			cnl1.ValueType = typeof(double);
-			cnl1.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
-			this.dataGridView.Columns.Insert(i, cnl1);
+			var colCoeff = new DataGridViewTextBoxColumn();
+			colCoeff.Name = ColCoeff;
+			colCoeff.HeaderText = Properties.Resources.StrCoeff;
+			colCoeff.ValueType = typeof(double);
+			colCoeff.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
+			this.dataGridView.Columns.Insert(i, colCoeff);
 			// Offset
 			i = this.dataGridView.Columns[ColPoint].Index + 1;
-			var cnl2 = new DataGridViewTextBoxColumn();
-			cnl2.Name = ColOffset;
-			cnl2.HeaderText = Properties.Resources.StrOffset;
-			cnl2.ValueType = typeof(double);
-			cnl2.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
-			this.dataGridView.Columns.Insert(i, cnl2);
+			var colOffset = new DataGridViewTextBoxColumn();
+			colOffset.Name = ColOffset;
+			colOffset.HeaderText = Properties.Resources.StrOffset;
+			colOffset.ValueType = typeof(double);
+			colOffset.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
+			this.dataGridView.Columns.Insert(i, colOffset);
 			this.dataGridView.DataSource = Document.SubChs;
 			this.dataGridView.RowHeadersWidth /= 2;
 			if (Document.ColWidthSubCh.Count > 0)
