@@ -47,7 +47,7 @@ namespace IxlaZo {
 
 				// すべてのチェック済みチャンネルとそれに挟まれたチャンネルを求める。
 				int[] scanArea = thrmeter.Meter.NowChArea;
-				int sa1 = int.MinValue, sa2 = int.MinValue;
+				int areaFirst = int.MinValue, areaLast = int.MinValue;
 				int[] array = new int[UseChArray.Length + 1];
 				Array.Copy(UseChArray, array, UseChArray.Length);
 				array[array.Length - 1] = -1;
@@ -55,18 +55,18 @@ namespace IxlaZo {
 				List<string> mtext = new List<string>();
 				string s = null;
 				for (int i = 0; i < array.Length; i++) {
-					if (Function.IsValid(sa1) == false) {
-						sa1 = sa2 = array[i];
+					if (Function.IsValid(areaFirst) == false) {
+						areaFirst = areaLast = array[i];
 						continue;
 					}
-					if (array[i] == sa2 + 1) {
-						sa2 = array[i];
+					if (array[i] == areaLast + 1) {
+						areaLast = array[i];
 						continue;
 					}
-					thrmeter.Meter.DoMeasureChArea(new int[] { sa1, sa2 });
+					thrmeter.Meter.DoMeasureChArea(new int[] { areaFirst, areaLast });
 					thrmeter.Meter.DoInitialMeasure(out s);
 					mtext.Add(s);
-					sa1 = sa2 = array[i];
+					areaFirst = areaLast = array[i];
 				}
 				thrmeter.Meter.DoMeasureChArea(scanArea);
 				if (isForeRecodeSwitch == true) {

@@ -144,40 +144,40 @@ namespace IxlaZo
             // 全パネルを非表示にする
 
             // LANポート
-            Control[] arControl1 =
+            Control[] arLabelLan =
             {
                 labIPAddress, labLanPort
             };
-            Control[] arControl2 =
+            Control[] arInputLan =
             {
                 txtIPAddress, txtLanPort
             };
             // シリアルポート
-            Control[] arControlRs1 =
+            Control[] arLabelRs =
             {
                 labRsPort, labBaudRate, labParity, labDataBits, labStopBits, labHandshake
             };
-            Control[] arControlRs2 =
+            Control[] arInputRs =
             {
                 cmbRsPort, cmbBaudRate, cmbParity, cmbDataBits, cmbStopBits, cmbHandshake
             };
 
-            foreach (Control control in arControl1)
+            foreach (Control control in arLabelLan)
             {
                 layoutMeter.Controls.Remove(control);
                 control.Visible = false;
             }
-            foreach (Control control in arControl2)
+            foreach (Control control in arInputLan)
             {
                 layoutMeter.Controls.Remove(control);
                 control.Visible = false;
             }
-            foreach (Control control in arControlRs1)
+            foreach (Control control in arLabelRs)
             {
                 layoutMeter.Controls.Remove(control);
                 control.Visible = false;
             }
-            foreach (Control control in arControlRs2)
+            foreach (Control control in arInputRs)
             {
                 layoutMeter.Controls.Remove(control);
                 control.Visible = false;
@@ -185,22 +185,22 @@ namespace IxlaZo
 
             if ((string)cmbInterface.SelectedItem == InterfaceType.LAN.GetStringValue())
             {
-                for (int loop = 0; loop < arControl1.Length; loop++)
+                for (int loop = 0; loop < arLabelLan.Length; loop++)
                 {
-                    layoutMeter.Controls.Add(arControl1[loop], 0, 2 + loop);
-                    layoutMeter.Controls.Add(arControl2[loop], 1, 2 + loop);
-                    arControl1[loop].Visible = true;
-                    arControl2[loop].Visible = true;
+                    layoutMeter.Controls.Add(arLabelLan[loop], 0, 2 + loop);
+                    layoutMeter.Controls.Add(arInputLan[loop], 1, 2 + loop);
+                    arLabelLan[loop].Visible = true;
+                    arInputLan[loop].Visible = true;
                 }
             }
             else if ((string)cmbInterface.SelectedItem == InterfaceType.RS232C.GetStringValue())
             {
-                for (int loop = 0; loop < arControlRs1.Length; loop++)
+                for (int loop = 0; loop < arLabelRs.Length; loop++)
                 {
-                    layoutMeter.Controls.Add(arControlRs1[loop], 0, 2 + loop);
-                    layoutMeter.Controls.Add(arControlRs2[loop], 1, 2 + loop);
-                    arControlRs1[loop].Visible = true;
-                    arControlRs2[loop].Visible = true;
+                    layoutMeter.Controls.Add(arLabelRs[loop], 0, 2 + loop);
+                    layoutMeter.Controls.Add(arInputRs[loop], 1, 2 + loop);
+                    arLabelRs[loop].Visible = true;
+                    arInputRs[loop].Visible = true;
                 }
             }
         }

@@ -69,12 +69,12 @@ namespace ZalviVo.StaticMeter
         {
             Time = DateTime.MinValue;
             Torigger = ToriggerType.Nothing;
-            for (int ch1 = 0; ch1 < MainChArray.Length; ch1++)
-                MainChArray[ch1] = Function.MeasEmpty;
-            for (int ch2 = 0; ch2 < SubChArray.Length; ch2++)
-                SubChArray[ch2] = Function.MeasEmpty;
-            for (int ch3 = 0; ch3 < ExtChArray.Length; ch3++)
-                ExtChArray[ch3] = Function.MeasEmpty;
+            for (int ch = 0; ch < MainChArray.Length; ch++)
+                MainChArray[ch] = Function.MeasEmpty;
+            for (int ch = 0; ch < SubChArray.Length; ch++)
+                SubChArray[ch] = Function.MeasEmpty;
+            for (int ch = 0; ch < ExtChArray.Length; ch++)
+                ExtChArray[ch] = Function.MeasEmpty;
         }
 
         #endregion
