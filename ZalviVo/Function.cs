@@ -28,6 +28,10 @@ namespace ZalviVo
             UInt32 cbSizeFileInfo,
             UInt32 uFlags);
 
+        // アイコンハンドルを破棄する
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         private const uint SHGFI_ICON = 0x100;
         private const uint SHGFI_LARGEICON = 0x0;
         private const uint SHGFI_SMALLICON = 0x1;
@@ -88,7 +92,9 @@ namespace ZalviVo
             if (SHGetFileInfo(element.Location, 0, ref shfile,
                 (UInt32)Marshal.SizeOf(shfile), SHGFI_ICON) != IntPtr.Zero)
             {
-                return Icon.FromHandle(shfile.hIcon);
+                Icon icon = (Icon)Icon.FromHandle(shfile.hIcon).Clone();
+                DestroyIcon(shfile.hIcon);
+                return icon;
             }
             return SystemIcons.Application;
         }
@@ -536,10 +542,15 @@ namespace ZalviVo
         {
             int size = Marshal.SizeOf(typeof(T));
             IntPtr intPtr = Marshal.AllocHGlobal(size);
-            Marshal.Copy(binReader.ReadBytes(size), 0, intPtr, size);
-            T value = (T)Marshal.PtrToStructure(intPtr, typeof(T));
-            Marshal.FreeHGlobal(intPtr);
-            return value;
+            try
+            {
+                Marshal.Copy(binReader.ReadBytes(size), 0, intPtr, size);
+                return (T)Marshal.PtrToStructure(intPtr, typeof(T));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(intPtr);
+            }
         }
 
         // Write

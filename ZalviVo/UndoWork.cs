@@ -62,7 +62,7 @@ namespace ZalviVo
         {
             get
             {
-                return m_fileStream.Length > 0;
+                return m_fileStream?.Length > 0;
             }
         }
 
@@ -119,6 +119,7 @@ namespace ZalviVo
             if (m_fileStream == null) return;
             m_fileStream.Close();
             File.Delete(m_fileStream.Name);
+            m_fileStream = null;
         }
 
         /// <summary>
@@ -208,7 +209,7 @@ namespace ZalviVo
         public void Clear()
         {
             if (DataLock) return;
-            m_fileStream.SetLength(0);
+            m_fileStream?.SetLength(0);
         }
 
         private object Parse(Type type, string text)

@@ -172,6 +172,13 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
+        public void AMonitorBeforeAConnectionIsNotReportedAsTheWriteSetting()
+        {
+            Assert.Equal(EventType.Cancel, Run(() => { m_manage.MonitorJob(); m_manage.CloseJob(); }, "ResClosed").Type);
+            Assert.False(m_events.ContainsKey("ResWriteSetting"));
+        }
+
+        [Fact]
         public void AnErrorAnswerReachesResError()
         {
             Connected();

@@ -206,7 +206,7 @@ namespace ZalviVo.DynamicMeas
                 if (Meters[i].ReadTotalSize != 0)
                 {
                     var pre = (double)Meters[i].ReadCompleteSize / Meters[i].ReadTotalSize;
-                    rtn[i] = (int)(Math.Round(pre, 2) * 100);
+                    rtn[i] = (int)Math.Round(pre * 100);
                 }
                 else
                 { rtn[i] = 0; }
@@ -447,7 +447,7 @@ namespace ZalviVo.DynamicMeas
         private void DoStartMonitor()
         {
             if (ThreadList == null)
-            { PostResponse(typeof(JobWriteSetting), EventType.Cancel); return; }
+            { PostResponse(typeof(JobMonitor), EventType.Cancel); return; }
             RunMonitor = true;
             TimeFirstMonitor = DateTime.MinValue;
             DoMonitor();

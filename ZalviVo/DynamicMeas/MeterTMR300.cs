@@ -375,9 +375,15 @@ namespace ZalviVo.DynamicMeas
             {
                 int tmo = this.Interface.Timeout;
                 this.Interface.Timeout = 10000;
-                this.Interface.Write("DEL *\r\n");
-                this.Interface.ReadLine();
-                this.Interface.Timeout = tmo;
+                try
+                {
+                    this.Interface.Write("DEL *\r\n");
+                    this.Interface.ReadLine();
+                }
+                finally
+                {
+                    this.Interface.Timeout = tmo;
+                }
             }
         }
 
@@ -515,23 +521,29 @@ namespace ZalviVo.DynamicMeas
             this.MeterWriteUse(chs);
             bool bkup = this.Interface.ResponseErrorException;
             this.Interface.ResponseErrorException = false;
-            this.Interface.Write("DMC 0\r\n");
-            this.Interface.ReadLine();
-            this.Interface.Write("BAL\r\n");
-            string[] balres = this.Interface.ReadLine().Split(',');
-            this.Interface.Write("MDT\r\n");
-            string[] mondat = this.Interface.ReadLine().Split(',');
-            for (int i = 0; i < chs.Length; i++)
+            try
             {
-                if (balres[i].IndexOf("ERR") != 0)
+                this.Interface.Write("DMC 0\r\n");
+                this.Interface.ReadLine();
+                this.Interface.Write("BAL\r\n");
+                string[] balres = this.Interface.ReadLine().Split(',');
+                this.Interface.Write("MDT\r\n");
+                string[] mondat = this.Interface.ReadLine().Split(',');
+                for (int i = 0; i < chs.Length; i++)
                 {
-                    this.ChList[chs[i]].Shift = 0.0f;
-                    continue;
+                    if (balres[i].IndexOf("ERR") != 0)
+                    {
+                        this.ChList[chs[i]].Shift = 0.0f;
+                        continue;
+                    }
+                    if (mondat[i].IndexOf("ERR") != 0)
+                        this.ChList[chs[i]].Shift = float.Parse(mondat[i]);
                 }
-                if (mondat[i].IndexOf("ERR") != 0)
-                    this.ChList[chs[i]].Shift = float.Parse(mondat[i]);
             }
-            this.Interface.ResponseErrorException = bkup;
+            finally
+            {
+                this.Interface.ResponseErrorException = bkup;
+            }
             this.MeterWriteUse();
         }
 

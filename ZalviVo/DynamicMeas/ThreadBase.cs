@@ -60,6 +60,7 @@ namespace ZalviVo.DynamicMeas
         {
             this.Ending();
             this.WaitForDispose();
+            this.WaitSignal.Close();
         }
 
         /// <summary>
