@@ -65,7 +65,7 @@ namespace IxlaZo
                         case '+': stack.Push(left + right); break;
                         case '-': stack.Push(left - right); break;
                         case '*': stack.Push(left * right); break;
-                        case '/': stack.Push(left / right); break;
+                        case '/': stack.Push(right == 0 ? double.NaN : left / right); break;
                     }
                 }
                 else

@@ -285,7 +285,7 @@ namespace IxlaZo
             // 既に開いているファイルは開けません
             foreach (IDocument doc in this.m_listSheet.Cast<IDocument>())
             {
-                if (Path.GetFileName(doc.FilePath) == Path.GetFileName(path))
+                if (!string.IsNullOrEmpty(doc.FilePath) && string.Equals(Path.GetFullPath(doc.FilePath), Path.GetFullPath(path), StringComparison.OrdinalIgnoreCase))
                 {
                     MessageBox.Show(Properties.Resources.ErrFileOpen, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -303,9 +303,10 @@ namespace IxlaZo
                 sheet.MdiParent = this;
                 sheet.Show(this.dockPanel, DockState.Document);
                 this.m_listSheet.Add(sheet);
+                return true;
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -920,7 +921,7 @@ namespace IxlaZo
         /// </summary>
         private void tsmiVersion_Click(object sender, EventArgs e)
         {
-            DlgAbout dlg = new DlgAbout();
+            using DlgAbout dlg = new DlgAbout();
             dlg.ShowDialog();
         }
     }

@@ -161,6 +161,7 @@ namespace IxlaZo
             }
             catch (Exception ex)
             {
+                meter?.DoClose();
                 Cursor.Current = Cursors.Default;
                 MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -180,7 +181,7 @@ namespace IxlaZo
             m_useTorigger = ToriggerType.Nothing;
             timerMain.Enabled = true;
             butSettingSheet.Text = System.IO.Path.GetFileNameWithoutExtension(doc.FilePath);
-            labClock.Text = DateTime.Now.ToString("hh\\:mm\\:ss");
+            labClock.Text = DateTime.Now.ToString("HH\\:mm\\:ss");
             m_dlgInitMeasure = new DlgInitMeasure(m_doc);
             ShowChanged?.Invoke(this, EventArgs.Empty);
         }
@@ -465,11 +466,11 @@ namespace IxlaZo
         {
             if (m_useTorigger.HasFlag(ToriggerType.Interval))
             {
-                labClock.Text = string.Format("{0:hh\\:mm\\:ss} ({1:hh\\:mm\\:ss})", DateTime.Now, m_calcInterval.NextDateTime);
+                labClock.Text = string.Format("{0:HH\\:mm\\:ss} ({1:HH\\:mm\\:ss})", DateTime.Now, m_calcInterval.NextDateTime);
             }
             else
             {
-                labClock.Text = DateTime.Now.ToString("hh\\:mm\\:ss");
+                labClock.Text = DateTime.Now.ToString("HH\\:mm\\:ss");
             }
         }
 
@@ -660,7 +661,7 @@ namespace IxlaZo
 
         public void ShowDlgAutoMeasure()
         {
-            DlgAutoMeasure dlg = new DlgAutoMeasure(m_useTorigger);
+            using DlgAutoMeasure dlg = new DlgAutoMeasure(m_useTorigger);
             if (dlg.ShowDialog() != DialogResult.OK) return;
 
             //オートメジャーが変更なら
@@ -724,7 +725,7 @@ namespace IxlaZo
 
         public void ShowDlgMonitorSetting()
         {
-            DlgMonitorSetting dlg = new DlgMonitorSetting(m_doc);
+            using DlgMonitorSetting dlg = new DlgMonitorSetting(m_doc);
             if (dlg.ShowDialog() != DialogResult.OK) return;
 
             //リスト再作成
@@ -745,7 +746,7 @@ namespace IxlaZo
 
         public void ShowDlgAlarmSetting()
         {
-            DlgAlarmSetting dlg = new DlgAlarmSetting();
+            using DlgAlarmSetting dlg = new DlgAlarmSetting();
             if (dlg.ShowDialog() != DialogResult.OK) return;
             m_sound.Type = Properties.Settings.Default.alarmSound == 2 ? SoundType.WavFile : SoundType.Beep;
             m_sound.SoundFile(Properties.Settings.Default.alarmWaveFile);
@@ -772,7 +773,7 @@ namespace IxlaZo
 
         public void ShowDlgMeterSwitch()
         {
-            DlgMeterSwitch dlg = new DlgMeterSwitch(Meter != null ? Meter.Name : string.Empty);
+            using DlgMeterSwitch dlg = new DlgMeterSwitch(Meter != null ? Meter.Name : string.Empty);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 m_doSwitch = Meter != null;

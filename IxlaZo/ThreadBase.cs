@@ -62,6 +62,8 @@ namespace IxlaZo
             m_autoReset.Set();
             while (!(m_task != null && (m_task.Result == ThreadState.Dispose))){ Thread.Sleep(1); }
             m_thrState = ThreadState.Dispose;
+            RemoveJob();
+            m_autoReset.Close();
         }
 
         public void SetEventHandle(ThreadBase obj) { ThreadEvent = obj.ThreadEvent; }

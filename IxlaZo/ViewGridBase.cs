@@ -441,6 +441,7 @@ namespace IxlaZo
 				e.Handled = true;
 				e.Paint(e.ClipBounds, e.PaintParts & ~(DataGridViewPaintParts.ContentForeground));
 				e.Graphics.DrawString(cs, e.CellStyle.Font, brush, e.CellBounds, Function.GetStringFormat(e.CellStyle.Alignment));
+				brush.Dispose();
 			}
 		}
 
@@ -473,6 +474,7 @@ namespace IxlaZo
 				popup.Items.Add(tmpItem);
 			}
 
+			popup.Closed += (s, ev) => BeginInvoke(new Action(popup.Dispose));
 			popup.Show(popupPoint);
 		}
 

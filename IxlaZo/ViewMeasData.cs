@@ -66,9 +66,9 @@ namespace IxlaZo
         private UpdateType m_update;
         private enum UpdateType
         {
-            StepString,
-            Binding,
-            StepDisp
+            StepString = 1,
+            Binding = 2,
+            StepDisp = 4
         }
         /// <summary>
         /// 盛替えができるか
@@ -411,6 +411,7 @@ namespace IxlaZo
                     m_update |= UpdateType.Binding;
                 }
                 m_countDispRow = rowList.Count;
+                m_update |= UpdateType.StepString;
             }
             PutUndo(MeasData.Columns.IndexOf(e.Column), (int)e.Row["Step"], e.Row[e.Column]);
         }
@@ -611,7 +612,7 @@ namespace IxlaZo
                 e.Value = CreateNullData(name);
             }
             // 実データに値を戻す
-            if (dataRow[name] == e.Value)
+            if (dataRow[name].Equals(e.Value))
             {
                 return;
             }
@@ -656,7 +657,7 @@ namespace IxlaZo
         /// <param name="e"></param>
         public void butFilter_Click(object sender, EventArgs e)
         {
-            DlgDataRowFilter dlgFilter = new DlgDataRowFilter(Document);
+            using DlgDataRowFilter dlgFilter = new DlgDataRowFilter(Document);
             if (dlgFilter.ShowDialog(this) != DialogResult.OK)
             {
                 return;
@@ -703,7 +704,7 @@ namespace IxlaZo
         public void tsmiStepChange_Click(object sender, EventArgs e)
         {
             // ダイアログを操作する
-            DlgStepChange dlgStep = new DlgStepChange(MeasData);
+            using DlgStepChange dlgStep = new DlgStepChange(MeasData);
             if (dlgStep.ShowDialog() != DialogResult.OK)
             {
                 return;
@@ -744,7 +745,7 @@ namespace IxlaZo
             foreach (string col in columnList)
             {
                 ChSub chSub = MeasData.GetChInfo(Document, col) as ChSub;
-                if (chSub != null)
+                if (chSub != null && rowList[lastRow][col] != DBNull.Value && rowList[lastRow - 1][col] != DBNull.Value)
                 {
                     double difference = (double)rowList[lastRow][col] -
                         (double)rowList[lastRow - 1][col];
@@ -758,7 +759,8 @@ namespace IxlaZo
                     }
                     for (int ic = MeasData.Rows.IndexOf(rowList[lastRow]); ic < MeasData.ActiveStep; ic++)
                     {
-                        MeasData.Rows[ic][col] = (double)MeasData.Rows[ic][col] - difference;
+                        if (MeasData.Rows[ic][col] != DBNull.Value)
+                            MeasData.Rows[ic][col] = (double)MeasData.Rows[ic][col] - difference;
                     }
                 }
             }

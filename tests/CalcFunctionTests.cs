@@ -36,7 +36,7 @@ namespace IxlaZo.Tests
         [Fact]
         public void EvaluatesOperatorsTermsAndReferencesThroughDataNumbers()
         {
-            var dataNos = DataNos("( CH0 + CH1 ) / 2 - -1", "NO0 * CS2 + STEP", "ch0 - ch1 * 2", "NO3", "CH0 / ( CH1 - 4 )", "");
+            var dataNos = DataNos("( CH0 + CH1 ) / 2 - -1", "NO0 * CS2 + STEP", "ch0 - ch1 * 2", "NO3", "CH0 / ( CH1 - 4 )", "", "CH1 / ( CH0 / ( CH1 - 4 ) )");
             var calc = new CalcFunction();
             calc.CreateFunctions(dataNos);
             DataRow row = Row(dataNos);
@@ -47,6 +47,7 @@ namespace IxlaZo.Tests
             Assert.Equal(DBNull.Value, row["DataNo3"]);  // refers to itself
             Assert.Equal(DBNull.Value, row["DataNo4"]);  // division by zero
             Assert.Equal(DBNull.Value, row["DataNo5"]);  // no formula
+            Assert.Equal(DBNull.Value, row["DataNo6"]);  // divides by a division by zero
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -44,6 +45,30 @@ namespace IxlaZo.Tests
         }
 
         [Fact]
+        public void OnlyASheetFileAlreadyOpenIsRefused()
+        {
+            string[] dirs = { Path.Combine(Path.GetTempPath(), "IxlaZoA"), Path.Combine(Path.GetTempPath(), "IxlaZoB") };
+            string[] paths = dirs.Select(dir => Path.Combine(Directory.CreateDirectory(dir).FullName, "sheet.Sdf")).ToArray();
+            try
+            {
+                foreach (string path in paths) new DocumentSetting().WriteFile(path);
+                using (var main = Start())
+                {
+                    Assert.True(main.FileOpen(paths[0]));
+                    Ui.Answer(DialogResult.OK);
+                    Assert.True(main.FileOpen(paths[1]), "a sheet of the same name in another folder is refused");
+                    Assert.False(main.FileOpen(paths[0]));                                  // refused with the message
+                    Assert.False(main.FileOpen(Path.ChangeExtension(paths[0], ".txt")));     // not a setting sheet: nothing opened
+                    Assert.Equal(3, main.MdiChildren.Length);
+                }
+            }
+            finally
+            {
+                foreach (string dir in dirs) Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void AModifiedSheetThatIsNotSavedOnClosingStaysOpen()
         {
             using (var main = Start())
@@ -74,12 +99,16 @@ namespace IxlaZo.Tests
                     doc.MeasData.Rows[step]["Sub0"] = values[step];
                     doc.MeasData.Rows[step]["Time"] = DateTime.Now;
                 }
+                doc.MeasData.Rows[4]["Torigger"] = ToriggerType.Interval;   // a fifth step measured without Sub0
+                doc.MeasData.Rows[4]["Time"] = DateTime.Now;
                 doc.IsRowFilter = true;                             // only the manual steps 1 and 3 are shown
                 doc.DataRowFilter = ToriggerType.Manual;
                 Ui.Field<ToolStripButton>(sheet, "toolMeasData").PerformClick();
                 var view = Ui.Field<ViewMeasData>(sheet, "viewMeasData");
                 DataGridView grid = Ui.Field<DataGridView>(view, "dataGridView");
                 Assert.True(Ui.WaitFor(() => grid.RowCount >= 2));
+                grid["Sub0", 0].Value = 10.0;                        // an edit that leaves the value as it is
+                Assert.False(view.IsUndo, "an unchanged value is recorded as an edit");
                 grid.ClearSelection();
                 grid["Sub0", 0].Selected = grid["Sub0", 1].Selected = true;
                 Assert.True(view.IsMorikae);
@@ -87,6 +116,7 @@ namespace IxlaZo.Tests
                 Ui.Answer(DialogResult.Yes);
                 view.tsmiMorikae_Click(Ui.Field<ToolStripMenuItem>(view, "tsmiMorikae"), EventArgs.Empty);
                 Assert.Equal(new[] { 10.0, 20, 10, 20 }, new[] { 0, 1, 2, 3 }.Select(step => (double)doc.MeasData.Rows[step]["Sub0"]));
+                Assert.Equal(DBNull.Value, doc.MeasData.Rows[4]["Sub0"]);
                 Assert.Equal(100, doc.SubChs[0].Offset);
             }
         }

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
@@ -170,6 +172,27 @@ namespace IxlaZo.Tests
                 Assert.Equal((int)ToriggerType.Manual, row["Torigger"]);
                 Assert.Equal(1, updates);
                 panel.Hide();
+                panel.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MeasuringPanelClosesTheMeterThatRefusesTheSettings()
+        {
+            using (var form = new Form { IsMdiContainer = true })
+            {
+                var dockPanel = new DockPanel();
+                form.Controls.Add(dockPanel);
+                form.Show();
+                var doc = new DocumentSetting();                    // no channel in use: the meter refuses the settings
+                doc.Meter.IFParam.LanHost = "127.0.0.1";
+                doc.Meter.IFParam.LanPort = m_stub.Port;
+                var panel = new PanelMeas();
+                Ui.Answer(DialogResult.OK);
+                panel.Show(dockPanel, doc);
+                Assert.Null(panel.Meter);
+                var clients = Ui.Field<List<TcpClient>>(m_stub.Stub, "m_clients");
+                Assert.True(Ui.WaitFor(() => { lock (clients) return clients.Count == 0; }), "the meter is left connected");
                 panel.Dispose();
             }
         }
